@@ -115,7 +115,7 @@ public class BattleManager : MonoBehaviour
         O.N(trnChallenge);
         switch(Singleton.Instance.currLanguage)
         {
-            case Singleton.Language.Chine:
+            case Singleton.Language.English:
                 trnChallenge.GetChild(0).GetChild(0).GetComponent<UILabel>().text = "关卡 " + PlayerPrefs.GetInt("ChallengeStage");
                 trnChallenge.GetChild(1).GetChild(0).GetComponent<UILabel>().text = "分数 : " + PlayerPrefs.GetInt("ChallengeScore");
                 break;
@@ -138,7 +138,7 @@ public class BattleManager : MonoBehaviour
         O.N(objSelect.transform.GetChild(5));
         switch (Singleton.Instance.currLanguage)
         {
-            case Singleton.Language.Chine:
+            case Singleton.Language.English:
                 objSelect.transform.GetChild(5).GetComponent<UILabel>().text = "关卡 - " + PlayerPrefs.GetInt("ChallengeStage");
                 break;
             case Singleton.Language.Korean:
@@ -209,7 +209,7 @@ public class BattleManager : MonoBehaviour
         O.N(objSelect);
         switch (Singleton.Instance.currLanguage)
         {
-            case Singleton.Language.Chine:
+            case Singleton.Language.English:
                 objSelect.transform.GetChild(3).GetComponent<UILabel>().text = "挑战模式";
                 break;
             case Singleton.Language.Korean:
@@ -1592,7 +1592,7 @@ public class BattleManager : MonoBehaviour
 
                 switch (Singleton.Instance.currLanguage)
                 {
-                    case Singleton.Language.Chine:
+                    case Singleton.Language.English:
                         txtMemory.text = "获得 " + (string)Singleton.Instance.dbStage[numStage][SetLanguage.memoryLanguage];
                         break;
                     case Singleton.Language.Korean:
@@ -1608,7 +1608,7 @@ public class BattleManager : MonoBehaviour
 
                     switch (Singleton.Instance.currLanguage)
                     {
-                        case Singleton.Language.Chine:
+                        case Singleton.Language.English:
                             // For boss stages, currStage / 5 runs from 1 to 6. Stage 5 gives 1 and
                             // stage 30 gives 6.
                             switch (Singleton.Instance.currStage / 5)
@@ -1783,7 +1783,7 @@ public class BattleManager : MonoBehaviour
                 trnInfo.GetChild(1).GetChild(3).GetComponent<UI2DSprite>().sprite2D = imgMonsterPattern[9];
                 switch(Singleton.Instance.currLanguage)
                 {
-                    case Singleton.Language.Chine:
+                    case Singleton.Language.English:
                         trnInfo.GetChild(1).GetChild(3).GetChild(0).GetComponent<UILabel>().text = "未知";
                         break;
                     case Singleton.Language.Korean:
@@ -1797,7 +1797,7 @@ public class BattleManager : MonoBehaviour
                 trnInfo.GetChild(1).GetChild(3).GetComponent<UI2DSprite>().sprite2D = imgMonsterPattern[monster.nowPattern];
                 switch (Singleton.Instance.currLanguage)
                 {
-                    case Singleton.Language.Chine:
+                    case Singleton.Language.English:
                         switch (monster.nowPattern)
                         {
                             case 0:

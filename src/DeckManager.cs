@@ -109,7 +109,7 @@ public class DeckManager : MonoBehaviour
 		// 문자열 갱신
 		Singleton.Language language = Singleton.Instance.currLanguage;
 		switch (language) {
-		case Singleton.Language.Chinese:
+		case Singleton.Language.English:
 			winUlockDeckSlot.transform.GetChild (0).GetComponent<UILabel> ().text = (Singleton.Instance.savCountDeckSlot * 50).ToString () + " 用来 ";
 			break;
 		case Singleton.Language.Korean:

@@ -6,6 +6,7 @@ public class FbManager : MonoBehaviour
 
 	private void Awake ()
 	{
+		FB.Init (InitCallback, OnHideUnity);
 	}
 
 	private void InitCallback ()

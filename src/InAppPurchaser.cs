@@ -28,6 +28,7 @@ public class InAppPurchaser : MonoBehaviour, IStoreListener
 
 	private void Start ()
 	{
+		InitializePurchasing ();
 	}
 
 	private bool IsInitialized ()

@@ -1,19 +1,19 @@
 using UnityEngine;
 
-public class O : MonoBehaviour
+public static class O
 {
     /// <summary>
     /// N shows and FF hides a GameObject or Transform; null is ignored, so missing children need no
     /// checks.
     /// </summary>
-    public static void N(GameObject obj)
+    public static void N(this GameObject obj)
     {
         if (obj != null)
         {
             obj.SetActive(true);
         }
     }
-    public static void N(Transform trn)
+    public static void N(this Transform trn)
     {
         if (trn != null)
         {
@@ -21,14 +21,14 @@ public class O : MonoBehaviour
         }
     }
 
-    public static void FF(GameObject obj)
+    public static void FF(this GameObject obj)
     {
         if (obj != null)
         {
             obj.SetActive(false);
         }
     }
-    public static void FF(Transform trn)
+    public static void FF(this Transform trn)
     {
         if (trn != null)
         {

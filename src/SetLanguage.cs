@@ -131,9 +131,9 @@ public class SetLanguage : MonoBehaviour
 		case Singleton.Language.English:
 			// One tutorial child per language: N is called on the active child and FF on the other
 			// two, the same pattern as SetTutorial.
-			TUtil.N(trnTutorial.GetChild(0));
-			TUtil.FF(trnTutorial.GetChild(1));
-			TUtil.FF(trnTutorial.GetChild(2));
+			O.N(trnTutorial.GetChild(0));
+			O.FF(trnTutorial.GetChild(1));
+			O.FF(trnTutorial.GetChild(2));
 			
 			texts[0].text 	= "无名";
 			texts[1].text 	= "找寻记忆";
@@ -301,9 +301,9 @@ public class SetLanguage : MonoBehaviour
 			texts[151].text =  "这张卡不可用.";
 			break;
 		case Singleton.Language.Korean:
-			TUtil.N(trnTutorial.GetChild(1));
-			TUtil.FF(trnTutorial.GetChild(0));
-			TUtil.FF(trnTutorial.GetChild(2));
+			O.N(trnTutorial.GetChild(1));
+			O.FF(trnTutorial.GetChild(0));
+			O.FF(trnTutorial.GetChild(2));
 			
 			texts[0].text = "네오";
 			texts[1].text = "찾은 기억";
@@ -463,9 +463,9 @@ public class SetLanguage : MonoBehaviour
 		// Japanese only swaps the tutorial page; every label keeps the text from whichever
 		// language was set before.
 		case Singleton.Language.Japanese:
-			TUtil.N(trnTutorial.GetChild(2));
-			TUtil.FF(trnTutorial.GetChild(0));
-			TUtil.FF(trnTutorial.GetChild(1));
+			O.N(trnTutorial.GetChild(2));
+			O.FF(trnTutorial.GetChild(0));
+			O.FF(trnTutorial.GetChild(1));
 			break;
 		}
 	}
@@ -522,19 +522,19 @@ public class SetLanguage : MonoBehaviour
 		switch(Singleton.Instance.currLanguage)
 		{
 		case Singleton.Language.English:
-			TUtil.N(trnTutorial.GetChild(0));
-			TUtil.FF(trnTutorial.GetChild(1));
-			TUtil.FF(trnTutorial.GetChild(2));
+			O.N(trnTutorial.GetChild(0));
+			O.FF(trnTutorial.GetChild(1));
+			O.FF(trnTutorial.GetChild(2));
 			break;
 		case Singleton.Language.Korean:
-			TUtil.N(trnTutorial.GetChild(1));
-			TUtil.FF(trnTutorial.GetChild(0));
-			TUtil.FF(trnTutorial.GetChild(2));
+			O.N(trnTutorial.GetChild(1));
+			O.FF(trnTutorial.GetChild(0));
+			O.FF(trnTutorial.GetChild(2));
 			break;
 		case Singleton.Language.Japanese:
-			TUtil.N(trnTutorial.GetChild(2));
-			TUtil.FF(trnTutorial.GetChild(0));
-			TUtil.FF(trnTutorial.GetChild(1));
+			O.N(trnTutorial.GetChild(2));
+			O.FF(trnTutorial.GetChild(0));
+			O.FF(trnTutorial.GetChild(1));
 			break;
 		}
 	}

@@ -81,7 +81,7 @@ public class Singleton : MonoBehaviour
     public TextAsset csvScript;
     public TextAsset csvSinario;
     public List<Dictionary<string, object>> dbRelics;
-    public List<Dictionary<string, object>> dbCards;
+    public List<Dictionary<string, dynamic>> dbCards;
     public List<Dictionary<string, object>> dbBuff;
     public List<Dictionary<string, object>> dbStage;
     public List<Dictionary<string, object>> dbMonster;

@@ -138,14 +138,14 @@ public class StateMonster : MonoBehaviour
     /// </summary>
     void AddFixBuff()
     {
-        listFixBuff = new List<int>();
-
         for (int a = 0; a < listFixBuff.Count; a++)
         {
             //고정버프
             listBuff.Add(listFixBuff[a]);
             listBuffcnt.Add(listFixBuffcnt[a]);
         }
+        listFixBuff = new List<int>();
+        listFixBuffcnt = new List<int>();
 
         for (int i = 0; i < Singleton.Instance.savEquipRelic.Count; i++)
         {

@@ -1,0 +1,9 @@
+// The game's own class, missing from the first commit: the battle deck's size limit.
+
+/// <summary>
+/// Battle constants. maxAvailable is the deck size, the same 30 that ControlDeck.EquipCard allows.
+/// </summary>
+public static class Battle
+{
+    public const int maxAvailable = 30;
+}
