@@ -6,9 +6,18 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public static class Host
 {
+    // The player's start: the loading scene, which loads "Main" through the registered builder.
+    public static void Start()
+    {
+        SceneManager.Register("Main", MainScene.Build);
+        LoadingScene.Build();
+        Engine.Run(2);
+    }
+
     // Reads commands, one a line, until quit, the end of input or Application.Quit.
     public static void Run(TextReader input)
     {
