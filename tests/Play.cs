@@ -1,0 +1,55 @@
+using System.IO;
+using Facebook.Unity;
+using UnityEngine;
+
+// The tests' player: starts the game as the host does and types the host's commands.
+public static class Play
+{
+    // A first run: no save, the engine and the plug-ins' records cleared.
+    public static Singleton Start()
+    {
+        Engine.Reset();
+        return Begin();
+    }
+
+    // Quits and starts again on the saved PlayerPrefs, as a second run of the host does.
+    public static Singleton Restart()
+    {
+        string file = Path.GetTempFileName();
+        PlayerPrefs.Save(file);
+        Engine.Reset();
+        PlayerPrefs.Load(file);
+        File.Delete(file);
+        return Begin();
+    }
+
+    static Singleton Begin()
+    {
+        OnWindow.window.Clear();
+        gmTerminator.messages.Clear();
+        FB.IsInitialized = false;
+        FB.activated = false;
+        UnityEngine.Purchasing.StandardPurchasingModule.paid = false;
+        Random.InitState(7);
+        Host.Start();
+        return Singleton.Instance;
+    }
+
+    public static void Do(params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            Host.Command(command);
+        }
+    }
+
+    public static GameObject Find(string path)
+    {
+        return GameObject.Find(path);
+    }
+
+    public static string Text(string path)
+    {
+        return Find(path).GetComponent<UILabel>().text;
+    }
+}
