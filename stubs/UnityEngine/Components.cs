@@ -35,20 +35,11 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool mute;
-        public bool loop;
-        public bool isPlaying;
         public AudioClip lastPlayed;
 
         public void Play()
         {
-            isPlaying = true;
             lastPlayed = clip;
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
         }
 
         public void PlayOneShot(AudioClip oneShot)

@@ -65,9 +65,7 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
             frame++;
             Time.deltaTime = FrameTime * Time.timeScale;
-            Time.unscaledDeltaTime = FrameTime;
             Time.time += Time.deltaTime;
-            Time.realtimeSinceStartup += FrameTime;
         }
 
         static void RunCoroutines(bool endOfFrame)

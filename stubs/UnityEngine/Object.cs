@@ -330,8 +330,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled { get { return enabled && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -444,11 +442,6 @@ namespace UnityEngine
             {
                 c.Stop();
             }
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 

@@ -17,7 +17,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single, Additive
+        Additive
     }
 
     public static class SceneManager

@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         public static float time;
         public static float deltaTime = Engine.FrameTime;
-        public static float unscaledDeltaTime = Engine.FrameTime;
-        public static float realtimeSinceStartup;
         public static float timeScale = 1f;
     }
 
@@ -24,22 +22,12 @@ namespace UnityEngine
             return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0)
-        {
-            return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         }
 
         public static void SetInt(string key, int value)
-        {
-            values[key] = value;
-        }
-
-        public static void SetFloat(string key, float value)
         {
             values[key] = value;
         }
@@ -68,7 +56,7 @@ namespace UnityEngine
         {
         }
 
-        // The host's save file: one key a line, "key<TAB>type<TAB>value" (i, f or s).
+        // The host's save file: one key a line, "key<TAB>type<TAB>value" (i for int, s for string).
         public static void Load(string file)
         {
             values.Clear();
@@ -81,15 +69,15 @@ namespace UnityEngine
                 string[] p = line.Split('\t');
                 if (p.Length == 3)
                 {
-                    values[p[0]] = p[1] == "i" ? int.Parse(p[2]) : p[1] == "f" ? float.Parse(p[2], System.Globalization.CultureInfo.InvariantCulture) : (object)p[2];
+                    values[p[0]] = p[1] == "i" ? int.Parse(p[2]) : (object)p[2];
                 }
             }
         }
 
         public static void Save(string file)
         {
-            File.WriteAllLines(file, values.Select(kv => kv.Key + "\t" + (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t"
-                + (kv.Value is float f ? f.ToString(System.Globalization.CultureInfo.InvariantCulture) : kv.Value.ToString().Replace('\t', ' ').Replace('\n', ' '))));
+            File.WriteAllLines(file, values.Select(kv => kv.Key + "\t" + (kv.Value is int ? "i" : "s") + "\t"
+                + kv.Value.ToString().Replace('\t', ' ').Replace('\n', ' ')));
         }
     }
 
@@ -121,7 +109,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Escape
+        Escape
     }
 
     public static class Input
@@ -148,12 +136,12 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        WindowsEditor, OSXPlayer, IPhonePlayer, Android, LinuxPlayer
+        OSXPlayer, IPhonePlayer, LinuxPlayer
     }
 
     public enum SystemLanguage
     {
-        Chinese, English, Japanese, Korean, Unknown
+        English, Korean
     }
 
     public static class Application
