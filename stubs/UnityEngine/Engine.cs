@@ -29,6 +29,11 @@ namespace UnityEngine
             Console.Error.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
         }
 
+        static bool Has(MonoBehaviour mb, string message)
+        {
+            return MonoBehaviour.Method(mb.GetType(), message) != null;
+        }
+
         static bool Running(MonoBehaviour mb)
         {
             return !mb.destroyed && mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy;
@@ -48,7 +53,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour mb in list)
             {
-                if (mb.started && Running(mb))
+                if (mb.started && Has(mb, "Update") && Running(mb))
                 {
                     mb.Call("Update", null);
                 }
@@ -56,7 +61,7 @@ namespace UnityEngine
             RunCoroutines(false);
             foreach (MonoBehaviour mb in list)
             {
-                if (mb.started && Running(mb))
+                if (mb.started && Has(mb, "LateUpdate") && Running(mb))
                 {
                     mb.Call("LateUpdate", null);
                 }
@@ -98,6 +103,7 @@ namespace UnityEngine
             behaviours.Clear();
             coroutines.Clear();
             frame = 0;
+            Input.releasedFrame = -1;
             quitRequested = false;
             Time.time = 0;
             Time.timeScale = 1;

@@ -183,16 +183,15 @@ namespace UnityEngine
             }
         }
 
-        internal IEnumerable<GameObject> Tree()
+        internal List<GameObject> Tree(List<GameObject> list = null)
         {
-            yield return this;
-            foreach (Transform child in transform.children.ToArray())
+            list = list ?? new List<GameObject>();
+            list.Add(this);
+            foreach (Transform child in transform.children)
             {
-                foreach (GameObject go in child.gameObject.Tree())
-                {
-                    yield return go;
-                }
+                child.gameObject.Tree(list);
             }
+            return list;
         }
 
         public Component GetComponent(Type type)
@@ -256,10 +255,23 @@ namespace UnityEngine
             }
         }
 
-        // A path with "/" names the object and its ancestors; it may start below a root.
+        // A path with "/" names the object and its ancestors; it may start below a root when no
+        // root has its first name.
         public static GameObject Find(string name)
         {
             string[] parts = name.TrimStart('/').Split('/');
+            foreach (GameObject root in Engine.roots)
+            {
+                Transform t = root.name == parts[0] && root.activeSelf ? root.transform : null;
+                for (int i = 1; i < parts.Length && t != null; i++)
+                {
+                    t = t.children.FirstOrDefault(c => c.name == parts[i] && c.gameObject.activeSelf);
+                }
+                if (t != null || root.name == parts[0])
+                {
+                    return t == null ? null : t.gameObject;
+                }
+            }
             foreach (GameObject go in Engine.AllObjects)
             {
                 if (go.activeInHierarchy && go.name == parts[parts.Length - 1])
@@ -341,7 +353,7 @@ namespace UnityEngine
         internal bool onEnabled;
         internal List<Coroutine> coroutines = new List<Coroutine>();
 
-        static MethodInfo Method(Type type, string name)
+        internal static MethodInfo Method(Type type, string name)
         {
             if (!methods.TryGetValue((type, name), out MethodInfo m))
             {

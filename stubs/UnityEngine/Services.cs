@@ -115,7 +115,7 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> released = new HashSet<KeyCode>();
-        static int releasedFrame = -1;
+        internal static int releasedFrame = -1;
 
         public static bool GetKeyUp(KeyCode key)
         {
