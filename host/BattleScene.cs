@@ -1,8 +1,8 @@
 // The battle part of the "Main" scene (engine scenes are not shipped): the stage select, the battle
 // screen and the challenge mode screens, with the objects, child layouts and inspector values that
 // StageManager, BattleManager, StateCharacter, StateMonster, ControlCard, CardCursor, EffectManager,
-// BattleData and ChallengeMode read. MainScene builds "UI Root" inactive, then calls Build and wires
-// Singleton.mngBattle = BattleScene.battle.
+// BattleData and ChallengeMode read. MainScene builds "UI Root" (with AdsManager and the lobby)
+// inactive, then calls Build and wires Singleton.mngBattle = BattleScene.battle.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -11,8 +11,6 @@ using static SceneKit;
 public static class BattleScene
 {
     public static BattleManager battle;
-    public static StageManager stage;
-    public static ChallengeMode challenge;
 
     const string C = "UI Root/Camera/";
     const string B = C + "[Battle]";
@@ -29,7 +27,7 @@ public static class BattleScene
     static void BuildStageSelect()
     {
         const string S = C + "[StageSelect]";
-        stage = Add<StageManager>(S, false);
+        StageManager stage = Add<StageManager>(S, false);
         Add<OnWindow>(S);
         for (int i = 1; i <= 35; i++)
             Button(S + "/[Stage]/" + i, Call(stage, "SelectStage"));
@@ -209,18 +207,16 @@ public static class BattleScene
         Button(W + "/normal/2D Sprite (2)", Call(battle, "PlayNextStage")).GameObject.Add(Set(Obj(W), false));
         battle.btnEpilogue = Button(W + "/epilogue").transform;
         battle.btnEpilogue.GetComponent<ButtonClick>().GameObject.Add(Set(Obj(B), false));
-        battle.winReward = Obj(W + "/Reward");
 
         // The memory won by a first clear; a boss also gives an angel.
-        battle.objMemoryGeneral = Button(D + "/[Memory]/General", Call(battle, "ClickMemory")).gameObject;
-        battle.objMemoryGeneral.SetActive(false);
+        battle.objMemoryGeneral = Obj(D + "/[Memory]/General", false);
+        Button(D + "/[Memory]/General", Call(battle, "ClickMemory"));
         battle.txtMemory = Label(D + "/[Memory]/General/Label");
-        battle.objMemoryCore = Button(D + "/[Memory]/Core", Call(battle, "ClickMemory")).gameObject;
-        battle.objMemoryCore.SetActive(false);
+        battle.objMemoryCore = Obj(D + "/[Memory]/Core", false);
+        Button(D + "/[Memory]/Core", Call(battle, "ClickMemory"));
         battle.txtMemory2 = Label(D + "/[Memory]/Core/Label");
-        battle.objMemory = Obj(D + "/[Memory]");
-        battle.eftUpgrade = Button(D + "/Upgrade").transform;
-        battle.eftUpgrade.gameObject.SetActive(false);
+        battle.eftUpgrade = Obj(D + "/Upgrade", false).transform;
+        Button(D + "/Upgrade");
 
         // The tree growing after a boss's first clear: 0..6 the trees by chapter, 7 the angels won
         // (0..5), whose click goes back to the lobby.
@@ -232,7 +228,8 @@ public static class BattleScene
             Sprite2D(T + "/7/" + i, false);
         Leave(T + "/7").GameObject.Add(Set(Obj(T), false));
 
-        // The death screen: 0 the normal stage's buttons, the boss's rebirth buttons.
+        // The death screen: 0 the buttons after a normal stage's death, then the ones after a boss's
+        // (or a second death): rebirth for gems or by an ad, or back to the lobby.
         const string X = D + "/[Death]";
         AdsManager ads = Obj("UI Root").GetComponent<AdsManager>();
         battle.objDeadUI = Obj(X, false);
@@ -256,10 +253,9 @@ public static class BattleScene
 
         // A monster's or the character's details: 0 the image, 1 HP, armour, buffs and intent.
         const string I = B + "/[Info]";
-        battle.trnInfo = Button(I).transform;
-        battle.trnInfo.GetComponent<ButtonClick>().GameObject.Add(Set(Obj(I), false));
-        Obj(I).SetActive(false);
+        battle.trnInfo = Obj(I, false).transform;
         Add<OnWindow>(I);
+        Button(I).GameObject.Add(Set(Obj(I), false));
         Sprite2D(I + "/Image");
         Obj(I + "/Image/Character");
         Sprite2D(I + "/Image/1");
@@ -292,7 +288,7 @@ public static class BattleScene
     static void BuildChallenge()
     {
         const string G = C + "[Challenge]";
-        challenge = Add<ChallengeMode>(G, false);
+        ChallengeMode challenge = Add<ChallengeMode>(G, false);
         Add<OnWindow>(G);
         challenge.trnInfo = new[] { Obj(G + "/Info/0").transform, Obj(G + "/Info/1").transform, Obj(G + "/Info/2").transform };
         challenge.txtBestStage = Label(G + "/BestStage");
@@ -302,7 +298,7 @@ public static class BattleScene
         Obj(G + "/[Window]/Resume", false);
         Obj(G + "/[Window]/Enter", false);
         Button(G + "/Start", Call(challenge, "CheckChallengeMode"));
-        Button(G + "/Exit").GameObject.Add(Set(Obj(G), false));
+        Button(G + "/Exit").GameObject.AddRange(new[] { Set(Obj(G), false), Set(challenge.scnMakeDeck.gameObject, false) });
         challenge.text = new[]
         {
             Label(G + "/[Window]/Resume/Label"),
@@ -338,8 +334,8 @@ public static class BattleScene
             Obj(row + "/Badge/2", false);
         }
         challenge.txtDeckCount = Label(K + "/Count");
-        challenge.btnStart = Button(K + "/Start", Call(challenge, "EntryChallengeStage")).transform;
-        challenge.btnStart.gameObject.SetActive(false);
+        challenge.btnStart = Obj(K + "/Start", false).transform;
+        Button(K + "/Start", Call(challenge, "EntryChallengeStage"));
         challenge.trnChioce = Obj(K + "/Choice").transform;
         for (int i = 0; i < 3; i++)
         {
