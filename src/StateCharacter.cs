@@ -1011,8 +1011,10 @@ public class StateCharacter : MonoBehaviour {
 		}
 		SetHP();
 
-		// The check on the dead UI keeps a second lethal hit from starting Dead again.
-		if (currHP <= 0 && Singleton.Instance.mngBattle.objDeadUI.activeInHierarchy == false)
+		// The check on the dead UI and the challenge's end keeps a second lethal hit from starting
+		// Dead again.
+		if (currHP <= 0 && Singleton.Instance.mngBattle.objDeadUI.activeInHierarchy == false
+			&& Singleton.Instance.mngBattle.objEndChallenge.activeInHierarchy == false)
 		{
 			StartCoroutine(Dead());
         }

@@ -69,6 +69,8 @@ public class BattleTests
         Fight(1);
         Assert.Equal(9, TokenManager.cntToken);
         Assert.Contains("u3dToJava_msg 298", gmTerminator.messages);
+        Assert.Equal(1, game.currStage);
+        Assert.InRange(BattleManager.numMonster, 0, 5);
         Assert.Equal(5, Hand().Length);
         Assert.All(Hand(), c => Assert.Contains(c.numCard, game.savDeck1));
         Assert.Equal("9", Play.Text(U + "Deck/Count"));

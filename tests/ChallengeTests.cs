@@ -59,6 +59,7 @@ public class ChallengeTests
         StateCharacter.currHP = 1;
         for (int i = 0; i < 100 && Play.Find(B + "[Directing]/[EndChallenge]") == null; i++)
             Play.Do("click " + B + "[UI]/TurnEnd", "wait 0.2");
+        Play.Do("wait 5");
         Assert.Equal("Stage 2", Play.Text(B + "[Directing]/[EndChallenge]/Stage/Label"));
         Assert.Equal("Score : " + score, Play.Text(B + "[Directing]/[EndChallenge]/Score/Label"));
         Assert.False(PlayerPrefs.HasKey("ChallengeStage"));
