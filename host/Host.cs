@@ -122,17 +122,18 @@ public static class Host
         go.SendMessage(message, value);
     }
 
-    // Prints the active objects under t, one a line, with their label text and sprite name.
+    // Prints the active objects under t, one a line, with the text and sprite name of their shown
+    // label and sprite.
     static void Show(Transform t, string indent)
     {
         string text = indent + t.name;
         UILabel label = t.GetComponent<UILabel>();
-        if (label != null && !string.IsNullOrEmpty(label.text))
+        if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
         {
             text += "  \"" + label.text.Replace("\n", "\\n") + "\"";
         }
         UI2DSprite sprite = t.GetComponent<UI2DSprite>();
-        if (sprite != null && sprite.sprite2D != null)
+        if (sprite != null && sprite.enabled && sprite.sprite2D != null)
         {
             text += "  [" + sprite.sprite2D.name + "]";
         }
