@@ -36,7 +36,7 @@ public static class BattleScene
         for (int i = -1; i <= 2; i++)
             Button(S + "/[SetUI]/[Skill]/" + i, Call(stage, "SelectSkill"));
         Button(S + "/[SetUI]/Start", Call(stage, "StartStage"));
-        Button(S + "/[SetUI]/Exit (1)").GameObject.Add(Set(Obj(S), false));
+        Close(S + "/[SetUI]/Exit (1)", S);
         Button(S + "/[SetUI]/+ (1)");
         Button(S + "/[SetUI]/[Angel]/Arw");
     }
@@ -203,8 +203,8 @@ public static class BattleScene
         battle.imgItem = new[] { Sprite2D(B + "/[Reward]/ItemImage"), Sprite2D(W + "/Reward/ItemImage") };
         battle.btnNormal = Obj(W + "/normal").transform;
         Leave(W + "/normal/2D Sprite");
-        Button(W + "/normal/2D Sprite (1)").GameObject.Add(Set(Obj(W + "/Reward"), false));
-        Button(W + "/normal/2D Sprite (2)", Call(battle, "PlayNextStage")).GameObject.Add(Set(Obj(W), false));
+        Close(W + "/normal/2D Sprite (1)", W + "/Reward");
+        Close(W + "/normal/2D Sprite (2)", W, Call(battle, "PlayNextStage"));
         battle.btnEpilogue = Button(W + "/epilogue").transform;
         battle.btnEpilogue.GetComponent<ButtonClick>().GameObject.Add(Set(Obj(B), false));
 
@@ -244,7 +244,7 @@ public static class BattleScene
 
         // The pause window and the challenge's end.
         Add<OnWindow>(D + "/[Exit]");
-        Button(D + "/[Exit]/2D Sprite").GameObject.Add(Set(Obj(D + "/[Exit]"), false));
+        Close(D + "/[Exit]/2D Sprite", D + "/[Exit]");
         Leave(D + "/[Exit]/2D Sprite (1)").GameObject.Add(Set(Obj(D + "/[Exit]"), false));
         battle.objEndChallenge = Obj(D + "/[EndChallenge]", false);
         Label(D + "/[EndChallenge]/Stage/Label");
@@ -255,7 +255,7 @@ public static class BattleScene
         const string I = B + "/[Info]";
         battle.trnInfo = Obj(I, false).transform;
         Add<OnWindow>(I);
-        Button(I).GameObject.Add(Set(Obj(I), false));
+        Close(I, I);
         Sprite2D(I + "/Image");
         Obj(I + "/Image/Character");
         Sprite2D(I + "/Image/1");
@@ -310,10 +310,10 @@ public static class BattleScene
             Label(G + "/Title"),
             Label(G + "/[MakeDeck]/Title"),
         };
-        Button(G + "/[Window]/Resume/New", Call(challenge, "EnterNewStage")).GameObject.Add(Set(Obj(G + "/[Window]/Resume"), false));
-        Button(G + "/[Window]/Resume/Resume", Call(challenge, "LoadChallengeStage")).GameObject.Add(Set(Obj(G + "/[Window]/Resume"), false));
-        Button(G + "/[Window]/Enter/Enter", Call(challenge, "EnterNewStage")).GameObject.Add(Set(Obj(G + "/[Window]/Enter"), false));
-        Button(G + "/[Window]/Enter/Cancel").GameObject.Add(Set(Obj(G + "/[Window]/Enter"), false));
+        Close(G + "/[Window]/Resume/New", G + "/[Window]/Resume", Call(challenge, "EnterNewStage"));
+        Close(G + "/[Window]/Resume/Resume", G + "/[Window]/Resume", Call(challenge, "LoadChallengeStage"));
+        Close(G + "/[Window]/Enter/Enter", G + "/[Window]/Enter", Call(challenge, "EnterNewStage"));
+        Close(G + "/[Window]/Enter/Cancel", G + "/[Window]/Enter");
 
         // Building the 30-card deck: the list of picks so far and three cards to pick from.
         const string K = G + "/[MakeDeck]";
@@ -357,22 +357,10 @@ public static class BattleScene
         return button;
     }
 
-    // A tween that waits for its first PlayForward, as one unticked in the inspector.
-    static T Tween<T>(string path) where T : UITweener
-    {
-        T tween = Add<T>(path);
-        tween.enabled = false;
-        return tween;
-    }
-
-    // A card face, StateCard's children: 0 icon, 1 name, 2 cost, 3 info, 4 burn mark.
+    // A card face with its burn mark at child 4.
     static void Card(string path, bool active = true)
     {
-        Sprite2D(path, active);
-        Sprite2D(path + "/Icon");
-        Label(path + "/Name");
-        Label(path + "/Cost");
-        Label(path + "/Info");
+        SceneKit.Card(path, active);
         Sprite2D(path + "/Burn");
     }
 

@@ -88,7 +88,7 @@ public static class MainScene
         language.imgTitle = Sprite2D(TI + "/2D Sprite");
         language.arrTitleImage = Sprites("title", 3).ToArray();
         Sprite2D(TI + "/2D Sprite/2D Sprite");
-        Button(TI + "/2D Sprite/2D Sprite/GameObject", Call(s, "ClickTitle")).GameObject.Add(Set(Obj(TI), false));
+        Close(TI + "/2D Sprite/2D Sprite/GameObject", TI, Call(s, "ClickTitle"));
         Label(TI + "/2D Sprite/2D Sprite/GameObject/Label (1)", "Touch");
 
         s.scnLobby = Window(L);
@@ -257,7 +257,7 @@ public static class MainScene
             {
                 string berry = L + "/[Tree]/" + t + "/Berry/" + i;
                 Sprite2D(berry);
-                Button(berry, Call(lobby, "AddTear")).GameObject.Add(Set(Obj(berry), false));
+                Close(berry, berry, Call(lobby, "AddTear"));
             }
         }
         lobby.imgNeo = Obj(L + "/Neo").transform;
@@ -647,50 +647,9 @@ public static class MainScene
         offClick.Component.Add(Call(setting, off));
     }
 
-    // A window that Escape closes, made hidden.
-    static GameObject Window(string path)
-    {
-        GameObject window = Obj(path, false);
-        Add<OnWindow>(path);
-        return window;
-    }
-
-    static ButtonClick Open(string path, string target)
-    {
-        ButtonClick button = Button(path);
-        button.GameObject.Add(Set(Obj(target, false), true));
-        return button;
-    }
-
-    static ButtonClick Close(string path, string target)
-    {
-        ButtonClick button = Button(path);
-        button.GameObject.Add(Set(Obj(target), false));
-        return button;
-    }
-
     // A label that the typing effect writes into.
     static UILabel Typing(string path)
     {
         Add<NAsoft_HTE.HTE_forInspector>(path);
         return Label(path);
-    }
-
-    // A tween that waits for its first PlayForward, as one unticked in the inspector.
-    static TTween Tween<TTween>(string path) where TTween : UITweener
-    {
-        TTween tween = Add<TTween>(path);
-        tween.enabled = false;
-        return tween;
-    }
-
-    // A card face, StateCard's children: 0 icon, 1 name, 2 cost, 3 info.
-    static void Card(string path, bool active)
-    {
-        Sprite2D(path, active);
-        Sprite2D(path + "/Icon");
-        Label(path + "/Name");
-        Label(path + "/Cost");
-        Label(path + "/Info");
-    }
-}
+    }}

@@ -102,6 +102,47 @@ public static class SceneKit
         return button;
     }
 
+    // A window that Escape closes, made hidden.
+    public static GameObject Window(string path)
+    {
+        GameObject window = Obj(path, false);
+        Add<OnWindow>(path);
+        return window;
+    }
+
+    public static ButtonClick Open(string path, string target)
+    {
+        ButtonClick button = Button(path);
+        button.GameObject.Add(Set(Obj(target, false), true));
+        return button;
+    }
+
+    // A button that runs its calls, then hides target.
+    public static ButtonClick Close(string path, string target, params EventDelegate[] calls)
+    {
+        ButtonClick button = Button(path, calls);
+        button.GameObject.Add(Set(Obj(target), false));
+        return button;
+    }
+
+    // A tween that waits for its first PlayForward, as one unticked in the inspector.
+    public static T Tween<T>(string path) where T : UITweener
+    {
+        T tween = Add<T>(path);
+        tween.enabled = false;
+        return tween;
+    }
+
+    // A card face, StateCard's children: 0 icon, 1 name, 2 cost, 3 info.
+    public static void Card(string path, bool active = true)
+    {
+        Sprite2D(path, active);
+        Sprite2D(path + "/Icon");
+        Label(path + "/Name");
+        Label(path + "/Cost");
+        Label(path + "/Info");
+    }
+
     public static ButtonClick.Data Toggle(GameObject target)
     {
         return new ButtonClick.Data { target = target, onoff = true };

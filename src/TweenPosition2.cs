@@ -13,6 +13,6 @@ public class TweenPosition2 : UITweener
 
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        transform.localPosition = from * (1f - factor) + to * factor;
+        transform.localPosition = Vector3.Lerp(from, to, factor);
     }
 }
