@@ -11,7 +11,8 @@ public class AdsTests
     public void AnAdGivesFiveGemsThenWaitsFiveMinutes()
     {
         Singleton game = Play.Start();
-        Play.Do(Title, "wait 1", "click " + C + "[Prolog]/Label (2)/Start (1)", "wait 1", "click " + A + "/Ad", "wait 1");
+        Play.ToLobby();
+        Play.Do("click " + A + "/Ad", "wait 1");
         Assert.Equal("5", game.txtJem.text);
         Assert.Null(Play.Find(A + "/Ad"));
         Assert.StartsWith("4:5", Play.Text(A + "/Delay"));
@@ -34,7 +35,8 @@ public class AdsTests
     {
         Play.Start();
         const string S = "click " + C + "[StageSelect]/";
-        Play.Do(Title, "wait 1", "click " + C + "[Prolog]/Label (2)/Start (1)", "wait 1", "click " + A + "/Ad", "wait 1",
+        Play.ToLobby();
+        Play.Do("click " + A + "/Ad", "wait 1",
             "click " + C + "[Main]/[LobbyUI]/[UI]/[Bottom]/전투", S + "[Stage]/1", S + "[SetUI]/[Deck]/1", S + "[SetUI]/Start", "wait 10");
         StateCharacter.currHP = 1;
         for (int i = 0; i < 5 && Play.Find(C + "[Battle]/[Directing]/[Death]") == null; i++)

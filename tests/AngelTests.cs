@@ -13,9 +13,8 @@ public class AngelTests
         game.savCountAngel = 2;
         game.cntTear = 1500;
         game.cntJem = 70;
-        Play.Do("click UI Root/Camera/[Title]/2D Sprite/2D Sprite/GameObject", "wait 1",
-            "click UI Root/Camera/[Prolog]/Label (2)/Start (1)", "wait 1",
-            "click UI Root/Camera/[Main]/[LobbyUI]/[UI]/[Bottom]/천사", "wait 1");
+        Play.ToLobby();
+        Play.Do("click UI Root/Camera/[Main]/[LobbyUI]/[UI]/[Bottom]/천사", "wait 1");
         Assert.Null(Play.Find(A + "/[Angel]/1/Lock"));
         Assert.NotNull(Play.Find(A + "/[Angel]/2/Lock"));
 

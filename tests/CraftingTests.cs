@@ -10,9 +10,8 @@ public class CraftingTests
     static Singleton Open()
     {
         Singleton game = Play.Start();
-        Play.Do("click UI Root/Camera/[Title]/2D Sprite/2D Sprite/GameObject", "wait 1",
-            "click UI Root/Camera/[Prolog]/Label (2)/Start (1)", "wait 1",
-            "click UI Root/Camera/[Main]/[LobbyUI]/[UI]/[Cheat]/Currency",
+        Play.ToLobby();
+        Play.Do("click UI Root/Camera/[Main]/[LobbyUI]/[UI]/[Cheat]/Currency",
             "click UI Root/Camera/[Main]/[LobbyUI]/[UI]/[Bottom]/제작", "wait 1");
         return game;
     }

@@ -21,8 +21,7 @@ public class KeyTests
     {
         Singleton game = Play.Start();
         game.cntJem = 5;
-        Play.Do("click UI Root/Camera/[Title]/2D Sprite/2D Sprite/GameObject", "wait 1",
-            "click UI Root/Camera/[Prolog]/Label (2)/Start (1)", "wait 1");
+        Play.ToLobby();
         StartStage();
         Assert.Equal("4:58", Play.Text(Timer));
         Play.Do("click UI Root/Camera/[TopUI]/StateBorder/Token/+");

@@ -43,6 +43,13 @@ public static class Play
         }
     }
 
+    // The title's click and the prologue's skip: a first run's way into the lobby.
+    public static void ToLobby()
+    {
+        Do("click UI Root/Camera/[Title]/2D Sprite/2D Sprite/GameObject", "wait 1",
+            "click UI Root/Camera/[Prolog]/Label (2)/Start (1)", "wait 1");
+    }
+
     public static GameObject Find(string path)
     {
         return GameObject.Find(path);

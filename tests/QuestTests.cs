@@ -10,8 +10,7 @@ public class QuestTests
     static Singleton Open(params (string key, int value)[] counters)
     {
         Singleton game = Play.Start();
-        Play.Do("click UI Root/Camera/[Title]/2D Sprite/2D Sprite/GameObject", "wait 1",
-            "click UI Root/Camera/[Prolog]/Label (2)/Start (1)", "wait 1");
+        Play.ToLobby();
         foreach ((string key, int value) in counters)
             PlayerPrefs.SetInt(key, value);
         Play.Do("click UI Root/Camera/[Main]/[LobbyUI]/[UI]/Quest");

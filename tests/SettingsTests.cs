@@ -11,8 +11,8 @@ public class SettingsTests
     public void TheSettingsSwitchSoundLinesLanguageAndShowTheTutorial()
     {
         Play.Start();
-        Play.Do("click " + C + "[Title]/2D Sprite/2D Sprite/GameObject", "wait 1",
-            "click " + C + "[Prolog]/Label (2)/Start (1)", "wait 1", "click " + C + "[Main]/[LobbyUI]/[UI]/Opt");
+        Play.ToLobby();
+        Play.Do("click " + C + "[Main]/[LobbyUI]/[UI]/Opt");
         SoundManager sound = SoundManager.Instance;
         Play.Do("click " + G + "2D Sprite (1)", "click " + G + "2D Sprite", "click " + G + "Neo", "click " + G + "Monster");
         Assert.Equal(0, sound.sndBGM.volume);

@@ -14,9 +14,8 @@ public class ShopTests
         Singleton game = Play.Start();
         game.cntJem = jem;
         game.cntTear = tear;
-        Play.Do("click UI Root/Camera/[Title]/2D Sprite/2D Sprite/GameObject", "wait 1",
-            "click UI Root/Camera/[Prolog]/Label (2)/Start (1)", "wait 1",
-            "click UI Root/Camera/[Main]/[LobbyUI]/[UI]/[Bottom]/상점", "wait 1");
+        Play.ToLobby();
+        Play.Do("click UI Root/Camera/[Main]/[LobbyUI]/[UI]/[Bottom]/상점", "wait 1");
         return game;
     }
 

@@ -11,9 +11,8 @@ public class StatusTests
         Singleton game = Play.Start();
         game.maxStage = 7;
         game.cntTear = 400;
-        Play.Do("click UI Root/Camera/[Title]/2D Sprite/2D Sprite/GameObject", "wait 1",
-            "click UI Root/Camera/[Prolog]/Label (2)/Start (1)", "wait 1",
-            "click UI Root/Camera/[Main]/[LobbyUI]/[UI]/[Bottom]/내 정보");
+        Play.ToLobby();
+        Play.Do("click UI Root/Camera/[Main]/[LobbyUI]/[UI]/[Bottom]/내 정보");
         Assert.Null(Play.Find(U + "/[Chapter]/Chapter 2/Lock"));
         Assert.NotNull(Play.Find(U + "/[Chapter]/Chapter 3/Lock"));
         Assert.NotNull(Play.Find(U + "/[Crystal]/0/On"));

@@ -10,8 +10,7 @@ public class WindowTests
     static void ToTheLobby()
     {
         Play.Start();
-        Play.Do("click " + C + "[Title]/2D Sprite/2D Sprite/GameObject", "wait 1",
-            "click " + C + "[Prolog]/Label (2)/Start (1)", "wait 1");
+        Play.ToLobby();
     }
 
     [Fact]
