@@ -35,7 +35,8 @@ public static class BattleScene
             Button(S + "/[SetUI]/[Deck]/" + i, Call(stage, "SelectDeck"));
         for (int i = -1; i <= 2; i++)
             Button(S + "/[SetUI]/[Skill]/" + i, Call(stage, "SelectSkill"));
-        Button(S + "/[SetUI]/Start", Call(stage, "StartStage"));
+        TokenManager token = Obj("UI Root").GetComponent<TokenManager>();
+        Button(S + "/[SetUI]/Start", Call(stage, "StartStage"), Call(token, "SetToken"));
         Close(S + "/[SetUI]/Exit (1)", S);
         Button(S + "/[SetUI]/+ (1)");
         Button(S + "/[SetUI]/[Angel]/Arw");
@@ -204,7 +205,7 @@ public static class BattleScene
         battle.btnNormal = Obj(W + "/normal").transform;
         Leave(W + "/normal/2D Sprite");
         Close(W + "/normal/2D Sprite (1)", W + "/Reward");
-        Close(W + "/normal/2D Sprite (2)", W, Call(battle, "PlayNextStage"));
+        Close(W + "/normal/2D Sprite (2)", W, Call(battle, "PlayNextStage"), Call(Obj("UI Root").GetComponent<TokenManager>(), "SetToken"));
         battle.btnEpilogue = Button(W + "/epilogue").transform;
         battle.btnEpilogue.GetComponent<ButtonClick>().GameObject.Add(Set(Obj(B), false));
 
@@ -348,12 +349,13 @@ public static class BattleScene
         challenge.haveCard = new List<int>();
     }
 
-    // A button that leaves the battle for the lobby, shown again so that its tree and music follow.
+    // A button that leaves the battle (and its interface, whose first-hand timer would otherwise
+    // fire in the next fight's intro) for the lobby, shown again so that its tree and music follow.
     static ButtonClick Leave(string path)
     {
         ButtonClick button = Button(path);
         GameObject lobby = Obj(C + "[Main]/[LobbyUI]");
-        button.GameObject.AddRange(new[] { Set(Obj(B), false), Set(lobby, false), Set(lobby, true) });
+        button.GameObject.AddRange(new[] { Set(Obj(B), false), Set(Obj(U), false), Set(lobby, false), Set(lobby, true) });
         return button;
     }
 

@@ -61,12 +61,29 @@ public static class Host
                 Send(path, "OnDrag", new Vector2(Number(words[words.Length - 2]), Number(words[words.Length - 1])));
                 break;
             case "touch":
-                Collider2D other = Collider(pair.Last());
-                Send(pair[0], "OnTriggerEnter2D", other);
-                Send(pair[0], "OnTriggerStay2D", other);
-                break;
             case "leave":
-                Send(pair[0], "OnTriggerExit2D", Collider(pair.Last()));
+                Collider2D other = Collider(pair.Last());
+                if (other == null)
+                {
+                    Console.WriteLine("no active object " + pair.Last());
+                    return;
+                }
+                if (verb == "leave")
+                {
+                    Send(pair[0], "OnTriggerExit2D", other, false);
+                    break;
+                }
+                Send(pair[0], "OnTriggerEnter2D", other, false);
+                Send(pair[0], "OnTriggerStay2D", other, false);
+                break;
+            case "type":
+                GameObject field = GameObject.Find(pair[0]);
+                if (field == null)
+                {
+                    Console.WriteLine("no active object " + pair[0]);
+                    return;
+                }
+                field.GetComponent<UILabel>().text = rest.Substring(pair[0].Length + 3);
                 break;
             case "key":
                 Input.PressKey(KeyCode.Escape);
@@ -110,13 +127,27 @@ public static class Host
         return go == null ? null : go.GetComponent<Collider2D>();
     }
 
-    // Only active objects take touches, as only they can be seen.
-    static void Send(string path, string message, object value)
+    // The app goes to the background before it is closed, as on a phone, then the save is written.
+    public static void End(string save)
+    {
+        Command("pause");
+        PlayerPrefs.Save(save);
+    }
+
+    // Only active objects take touches, as only they can be seen; as with NGUI, a touch reaches no
+    // object whose collider is disabled.
+    static void Send(string path, string message, object value, bool touch = true)
     {
         GameObject go = GameObject.Find(path);
         if (go == null)
         {
             Console.WriteLine("no active object " + path);
+            return;
+        }
+        Collider2D collider = go.GetComponent<Collider2D>();
+        if (touch && collider != null && !collider.enabled)
+        {
+            Console.WriteLine("collider disabled " + path);
             return;
         }
         go.SendMessage(message, value);
@@ -128,7 +159,9 @@ public static class Host
     {
         string text = indent + t.name;
         UILabel label = t.GetComponent<UILabel>();
-        if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
+        // A label turned edge-on (90 degrees about y) is hidden, as SettingManager hides lines.
+        bool edgeOn = Math.Abs(t.localEulerAngles.y % 180) == 90;
+        if (label != null && label.enabled && !edgeOn && !string.IsNullOrEmpty(label.text))
         {
             text += "  \"" + label.text.Replace("\n", "\\n") + "\"";
         }

@@ -483,6 +483,9 @@ public static class MainScene
         UIViewport viewport = Add<UIViewport>(A + "/Viewport");
         viewport.topLeft = Obj(A + "/Viewport/TopLeft").transform;
         viewport.bottomRight = Obj(A + "/Viewport/BottomRight").transform;
+        // The relic list's corners, in world units (one for half the screen's height).
+        viewport.topLeft.localPosition = new Vector3(-0.5f, 0.2f);
+        viewport.bottomRight.localPosition = new Vector3(0.5f, -0.8f);
         angel.objCursor = Obj(A + "/Cursor", false);
         Add<UI2DSprite>(A + "/Cursor");
         Add<ArtifactCursor>(A + "/Cursor");

@@ -1,5 +1,6 @@
 // The game's start: `dotnet run --project Game.csproj [-- --lang ko|en] [--save FILE]`. Loads the
-// save, starts the loading scene, reads the typed commands (see README) and saves at quit.
+// save, starts the loading scene, reads the typed commands (see README), and at the end sends the
+// app to the background and saves.
 using UnityEngine;
 
 public static class Program
@@ -21,6 +22,6 @@ public static class Program
         PlayerPrefs.Load(save);
         Host.Start();
         Host.Run(System.Console.In);
-        PlayerPrefs.Save(save);
+        Host.End(save);
     }
 }

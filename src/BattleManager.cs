@@ -828,6 +828,9 @@ public class BattleManager : MonoBehaviour
         viewMode = mode;
         for (int i = 0; i < trnViewCard.GetChild(1).childCount; i++)
             O.FF(trnViewCard.GetChild(1).GetChild(i));
+        // A view card shows the burn of the card it stands for, not one left from an earlier view.
+        for (int i = 0; i < trnViewCard.GetChild(1).childCount; i++)
+            trnViewCard.GetChild(1).GetChild(i).GetComponent<StateCard>().isBurn = false;
         switch (mode)
         {
             case ViewMode.Deck:
@@ -1140,6 +1143,7 @@ public class BattleManager : MonoBehaviour
                     {
                         StateCard stateCard = trnViewCard.GetChild(1).GetChild(i).GetComponent<StateCard>();
                         stateCard.numCard = StateCharacter.character.trnCards.GetChild(i).GetComponent<StateCard>().numCard;
+                        stateCard.isBurn = StateCharacter.character.trnCards.GetChild(i).GetComponent<StateCard>().isBurn;
                         if (stateCard.numCard >= 200)
                         {
                             stateCard.isBurn = true;
@@ -1208,6 +1212,7 @@ public class BattleManager : MonoBehaviour
                 O.FF(StateCharacter.character.trnCards.GetChild(ButtonClick.currentObj.transform.GetSiblingIndex()));
                 O.FF(ButtonClick.currentObj);
                 StateCharacter.character.usedCard.Add(ButtonClick.currentObj.transform.GetComponent<StateCard>().numCard);
+                StateCharacter.character.SetCardCount();
                 cntThrow--;
                 if (cntThrow <= 0)
                 {
@@ -1225,6 +1230,7 @@ public class BattleManager : MonoBehaviour
                     {
                         StateCard stateCard = StateCharacter.character.trnCards.GetChild(i).GetComponent<StateCard>();
                         stateCard.numCard = ButtonClick.currentObj.GetComponent<StateCard>().numCard;
+                        stateCard.isBurn = ButtonClick.currentObj.GetComponent<StateCard>().isBurn;
                         if (stateCard.numCard >= 200)
                         {
                             stateCard.isBurn = true;

@@ -114,7 +114,7 @@ public class ControlDeck : MonoBehaviour {
 		}
 
 		//카드 설명 설정.
-		_child.GetChild(4).GetComponent<UILabel>().text = Singleton.Instance.dbCards[numCard][SetLanguage.nameLanguage];
+		_child.GetChild(4).GetComponent<UILabel>().text = transform.GetChild(3).GetComponent<UILabel>().text;
 
 		//텍스트 테두리 설정.
 		_child.GetChild(2).GetComponent<UILabel>().effectColor = Singleton.Instance.cardColor[Singleton.Instance.dbCards[numCard]["attribute"]/3];

@@ -98,14 +98,14 @@ public class SetLanguage : MonoBehaviour
 			btnLanguage[0].color = new Color(1, 1, 1, 1);
 			break;
 		case Singleton.Language.Korean:
-			nameLanguage = "name_en";
-			infoLanguage = "info_en";
-			scriptLanguage = "script_en";
-			textLanguage = "text_en";
-			memoryLanguage = "memory_en";
+			nameLanguage = "name";
+			infoLanguage = "info";
+			scriptLanguage = "script";
+			textLanguage = "text";
+			memoryLanguage = "memory";
 			
-			btnLanguage[1].color = new Color(1, 1, 1, 0.431372549f);
-			btnLanguage[0].color = new Color(1, 1, 1, 1);
+			btnLanguage[0].color = new Color(1, 1, 1, 0.431372549f);
+			btnLanguage[1].color = new Color(1, 1, 1, 1);
 			break;
 		}
 		
@@ -555,9 +555,7 @@ public class SetLanguage : MonoBehaviour
 			break;
 		case Singleton.Language.Korean:
 			sourceTrn = trnTutorial.GetChild(1).GetChild(7).GetChild(2);
-			// The heading is written under child 0 even in the Korean case, while the list itself
-			// comes from child 1.
-			trnTutorial.GetChild(0).GetChild(7).GetChild(3).GetComponent<UILabel>().text = "「효과 종류」";
+			trnTutorial.GetChild(1).GetChild(7).GetChild(3).GetComponent<UILabel>().text = "「효과 종류」";
 			break;
 		case Singleton.Language.Japanese:
 			sourceTrn = trnTutorial.GetChild(2).GetChild(7).GetChild(2);

@@ -302,6 +302,7 @@ public class Singleton : MonoBehaviour
 
     IEnumerator RecallMemory()
     {
+        imgMemory_a.GetComponent<BoxCollider2D>().enabled = true;
         drcFade2.PlayForward();
         txtMemory.GetComponent<NAsoft_HTE.HTE_forInspector>().originString = (string)dbMemory[numMemory][SetLanguage.textLanguage];
         imgMemory_a.sprite2D = imgMemories_a[numMemory];

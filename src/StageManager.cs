@@ -28,11 +28,15 @@ public class StageManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Skill buttons named "-1" (no skill), "0", "1", "2" (StateCharacter's skill panel children).
+    /// Skill buttons named "-1" (no skill), "0", "1", "2" (StateCharacter's skill panel children);
+    /// a skill never bought (count 0) is not taken.
     /// </summary>
     public void SelectSkill()
     {
-        Singleton.Instance.numSelectSkill = System.Convert.ToInt32(ButtonClick.current);
+        int skill = System.Convert.ToInt32(ButtonClick.current);
+        if (skill != -1 && Singleton.Instance.cntSkill[skill] == 0)
+            return;
+        Singleton.Instance.numSelectSkill = skill;
     }
 
     /// <summary>

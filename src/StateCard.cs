@@ -64,7 +64,7 @@ public class StateCard : MonoBehaviour
                     info = info.Replace("#", (listSkill[0].type.StartsWith("Def") ? _def : _atk).ToString());
                     break;
                 case "!":
-                    info = info.Replace("!", ((int)(_fix * StateCharacter.maxHp / 100f)).ToString());
+                    info = info.Replace("!", ((int)(_fix * Singleton.Instance.cntCharHP / 100f)).ToString());
                     break;
                 case "@":
                     info = info.Replace("@", _fix.ToString());

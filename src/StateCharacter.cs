@@ -1967,7 +1967,28 @@ public class StateCharacter : MonoBehaviour {
 					O.N(trnFrize);
 					BattleManager.cntThrow = tmpAtk;
 					yield return new WaitForSeconds(0.5f);
-					Singleton.Instance.mngBattle.ClickDeckView2();
+					// The throw count is capped at the other cards in hand, as ThrowRandom caps its
+					// count; with none to throw, no view is opened.
+					int cntOther = 0;
+					for (int j = 0; j < trnCards.childCount; j++)
+					{
+						if (trnCards.GetChild(j).gameObject.activeInHierarchy && j != card.transform.GetSiblingIndex())
+						{
+							cntOther++;
+						}
+					}
+					if (BattleManager.cntThrow > cntOther)
+					{
+						BattleManager.cntThrow = cntOther;
+					}
+					if (BattleManager.cntThrow > 0)
+					{
+						Singleton.Instance.mngBattle.ClickDeckView2();
+					}
+					else
+					{
+						O.FF(trnFrize);
+					}
 					break;
 				}
 

@@ -225,12 +225,32 @@ public class StateMonster : MonoBehaviour
             O.FF(trnBuff.GetChild(a));
         }
 
+        // The attack and defence buffs are summed again from the buffs, as StateCharacter.SetBuff
+        // does for Neo.
+        buffAtk = 0;
+        buffDef = 0;
         for (int b = 0; b < listBuff.Count; b++)
         {
             trnBuff.GetChild(b).GetComponent<UI2DSprite>().sprite2D = BattleData.Instance.imgBuff[listBuff[b] - 100];
             // With the "#####" format a count of 0 shows as an empty label rather than "0".
             trnBuff.GetChild(b).GetChild(0).GetComponent<UILabel>().text = listBuffcnt[b].ToString("#####");
             O.N(trnBuff.GetChild(b));
+
+            switch (listBuff[b])
+            {
+                case 100:
+                    buffAtk += listBuffcnt[b];
+                    break;
+                case 101:
+                    buffDef += listBuffcnt[b];
+                    break;
+                case 104:
+                    buffAtk -= listBuffcnt[b];
+                    break;
+                case 105:
+                    buffDef -= listBuffcnt[b];
+                    break;
+            }
         }
     }
 

@@ -20,6 +20,7 @@ public class StatusManager : MonoBehaviour
         ResetChapterButtons();
         ResetMemories();
         SetCrystal();
+        SetSkillCount();
     }
 
     void SetSkillCount()

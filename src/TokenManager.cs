@@ -186,9 +186,10 @@ public class TokenManager : MonoBehaviour
                 if (cntToken < maxToken)
                 {
                     timeLast = Convert.ToDateTime(PlayerPrefs.GetString("LastTime"));
-                    // Elapsed time since LastTime, the paused span and the saved wait are summed,
-                    // then turned into whole tokens and capped at maxToken.
-                    cntToken += (int)(((DateTime.Now - timeLast).TotalSeconds + timeLate.TotalSeconds + PlayerPrefs.GetInt("TimeWait")) / timeRecharge);
+                    // Elapsed time since LastTime (which CheckTime stopped saving at the pause, so it
+                    // holds the paused span) and the saved wait are summed, then turned into whole
+                    // tokens and capped at maxToken.
+                    cntToken += (int)(((DateTime.Now - timeLast).TotalSeconds + PlayerPrefs.GetInt("TimeWait")) / timeRecharge);
                     if (cntToken > maxToken)
                     {
                         cntToken = maxToken;
@@ -196,7 +197,7 @@ public class TokenManager : MonoBehaviour
                 }
                 if (cntToken < maxToken)
                 {
-                    timeWait = (int)(((DateTime.Now - timeLast).TotalSeconds + timeLate.TotalSeconds + PlayerPrefs.GetInt("TimeWait")) % timeRecharge);
+                    timeWait = (int)(((DateTime.Now - timeLast).TotalSeconds + PlayerPrefs.GetInt("TimeWait")) % timeRecharge);
                 }
 
                 SetToken();

@@ -33,8 +33,8 @@ public class BattleRuleTests
     [Fact]
     public void CardTextsShowTheirNumbersScaledByAttackDefenceHpAndCost()
     {
-        Fight(new[] { 10, 22, 48, 45, 1 }, 0);
-        Assert.Equal("Deal 10 damage. Costs 4 HP", Info("Reckless Blow"));
+        Fight(new[] { 16, 22, 48, 45, 1 }, 0);
+        Assert.Equal("Lose 15 HP and deal 10 damage to all", Info("Blood Storm"));
         Assert.Equal("Lose 2 HP and draw 2 cards", Info("Blood Pact"));
         Assert.Equal("Gain 8 armour", Info("Defend"));
         Assert.Equal("Spend all 3 cost and deal 9 damage to all", Info("All In"));
@@ -106,5 +106,25 @@ public class BattleRuleTests
         BattleTests.Use(Card("Defend"), B + "Character");
         Assert.True(Card("Defend").gameObject.activeSelf);
         Assert.Equal(0, neo.currArmor);
+    }
+
+    // A monster's attack up adds to its hits and its defence down takes from the armour it gains.
+    [Fact]
+    public void MonsterBuffsChangeItsHitsAndItsArmour()
+    {
+        Singleton game = BattleTests.Lobby();
+        foreach (string column in new[] { "normal_1", "normal_2", "normal_3", "elite_1", "elite_2", "elite_3" })
+            game.dbStage[1][column] = 1;
+        BattleTests.Fight(1);
+        StateMonster[] monsters = BattleTests.Monsters();
+        foreach (StateMonster monster in monsters)
+        {
+            monster.StartCoroutine(monster.AddBuff(100, 3));
+            monster.StartCoroutine(monster.AddBuff(105, 1));
+        }
+        int[] patterns = monsters.Select(m => m.nowPattern).ToArray();
+        Play.Do("click " + B + "[UI]/TurnEnd", "wait 6");
+        Assert.Equal(150 - patterns.Count(p => p != 9) * (monsters[0].baseAtk + 3), StateCharacter.currHP);
+        Assert.Equal(patterns.Select(p => p == 0 || p == 9 ? monsters[0].baseDef - 1 : 0), monsters.Select(m => m.currArmor));
     }
 }

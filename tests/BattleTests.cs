@@ -66,6 +66,9 @@ public class BattleTests
     public void StageOneIsFoughtWithDeckOneWonForTearsItemsAndItsMemoryAndLeadsOn()
     {
         Singleton game = Lobby();
+        // A skill never bought is not taken.
+        Play.Do("click " + C + "[Main]/[LobbyUI]/[UI]/[Bottom]/전투", "click " + C + "[StageSelect]/[SetUI]/[Skill]/0");
+        Assert.Equal(-1, game.numSelectSkill);
         Fight(1);
         Assert.Equal(9, TokenManager.cntToken);
         Assert.Contains("u3dToJava_msg 298", gmTerminator.messages);
@@ -133,6 +136,8 @@ public class BattleTests
         Play.Do("click " + U + "Puase", "click " + B + "[Directing]/[Exit]/2D Sprite (1)");
         game.maxStage = 5;
         Fight(5);
+        // The battle left by the pause window does not throw away the next one's first hand.
+        Assert.Equal(5, Hand().Length);
         Assert.Equal("buff0", Play.Find(B + "[Monster]/Boss/0/Buff/0").GetComponent<UI2DSprite>().sprite2D.name);
         Assert.Equal("3", Play.Text(B + "[Monster]/Boss/0/Buff/0/Label"));
         Assert.Null(Play.Find(B + "[Monster]/Boss/0/Buff/1"));

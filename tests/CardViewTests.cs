@@ -28,26 +28,44 @@ public class CardViewTests
         Assert.Null(Play.Find(B + "[ViewCard]"));
 
         // Search shows the whole deck, the draw pile and the burnt Search just used, and draws the
-        // card picked.
+        // card picked, burnt if it was.
         BattleTests.Use(BattleTests.Hand().First(c => c.nameCard == "Search"), B + "Character");
         Assert.Equal(3, Shown().Length);
         Assert.True(Shown()[2].isBurn);
-        Play.Do("click " + V + "0", "wait 1");
+        Play.Do("click " + V + "2", "wait 1");
         Assert.Null(Play.Find(B + "[ViewCard]"));
         Assert.Equal(5, BattleTests.Hand().Length);
-        Assert.Equal("1", Play.Text(B + "[UI]/Deck/Count"));
+        Assert.Single(BattleTests.Hand(), c => c.nameCard == "Search" && c.isBurn);
+        Assert.Equal("2", Play.Text(B + "[UI]/Deck/Count"));
 
-        // Discard shows the hand and throws away the two cards picked.
+        // Discard shows the hand, with its burns, and throws away the two cards picked.
         BattleTests.Use(BattleTests.Hand().First(c => c.nameCard == "Discard"), B + "Character");
         StateCard[] hand = BattleTests.Hand();
-        Assert.Equal(hand.Select(c => c.name), Shown().Select(c => c.name));
+        Assert.Equal(hand.Select(c => c.name + c.isBurn), Shown().Select(c => c.name + c.isBurn));
         Play.Do("click " + V + hand[0].name, "click " + V + hand[1].name, "wait 1");
         Assert.Null(Play.Find(B + "[ViewCard]"));
         Assert.Equal(hand.Skip(2), BattleTests.Hand());
+        Assert.Equal("3", Play.Text(B + "[UI]/Used/Count"));
 
-        // The discard pile: the two cards played and the two thrown away.
+        // The discard pile: the burnt Discard played and the two thrown away; then the draw pile,
+        // with no burn left from the view before.
         Play.Do("click " + B + "[UI]/Used");
-        Assert.Equal(4, Shown().Length);
-        Assert.Equal(new[] { "Search", "Discard", hand[0].nameCard, hand[1].nameCard }, Shown().Select(c => c.nameCard));
+        Assert.Equal(new[] { "Discard" + true, hand[0].nameCard + false, hand[1].nameCard + false }, Shown().Select(c => c.nameCard + c.isBurn));
+        Play.Do("click " + B + "[ViewCard]/Back", "click " + B + "[UI]/Deck");
+        Assert.Equal(new[] { false, false }, Shown().Select(c => c.isBurn));
+    }
+
+    // Discard throws no more cards than the hand holds beside it.
+    [Fact]
+    public void DiscardThrowsNoMoreThanTheOtherCardsInHand()
+    {
+        Singleton game = BattleTests.Lobby();
+        game.savDeck1 = new System.Collections.Generic.List<int> { 41, 0 };
+        BattleTests.Fight(1);
+        BattleTests.Use(BattleTests.Hand().First(c => c.nameCard == "Discard"), B + "Character");
+        Assert.Single(Shown());
+        Play.Do("click " + V + Shown()[0].name, "wait 1");
+        Assert.Null(Play.Find(B + "[ViewCard]"));
+        Assert.Empty(BattleTests.Hand());
     }
 }

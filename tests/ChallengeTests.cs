@@ -71,14 +71,13 @@ public class ChallengeTests
     [Fact]
     public void RoundsScoreByTheirMonstersEveryFifthGivesACardAndTheBestRecordsAreKept()
     {
-        BattleTests.Lobby();
+        Singleton game = BattleTests.Lobby();
         PlayerPrefs.SetInt("ChallengeStage", 5);
         PlayerPrefs.SetInt("ChallengeScore", 100);
         PlayerPrefs.SetInt("BestStage", 9);
         PlayerPrefs.SetInt("BestScore", 120);
-        for (int i = 0; i < 30; i++)
-            PlayerPrefs.SetInt("DeckC" + i, 0);
-        Singleton game = Play.Restart();
+        game.savDeckC.AddRange(new int[30]);
+        game = Play.Restart();
         game.cntJem = 5;
         game.cntBaseAtk = 100000;
         Play.Do("click " + C + "[Title]/2D Sprite/2D Sprite/GameObject", "wait 1");

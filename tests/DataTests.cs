@@ -72,6 +72,29 @@ public class DataTests
         }
     }
 
+    // A stage's normal columns name normals (or its boss), its elite columns elites; the challenge
+    // takes the stats of one monster from row 39, of a pair from 36, of three from 40, of a boss
+    // from 42.
+    [Fact]
+    public void StagesNameMonstersOfTheirKindAndTheChallengeRowsFitTheirFormations()
+    {
+        List<Dictionary<string, object>> stages = Table("stages");
+        List<Dictionary<string, object>> monsters = Table("monsters");
+        for (int stage = 1; stage < stages.Count; stage++)
+        {
+            for (int n = 1; n <= 3; n++)
+            {
+                int normal = (int)stages[stage]["normal_" + n], elite = (int)stages[stage]["elite_" + n];
+                Assert.True(normal == -1 || (string)monsters[normal]["type"] != "elite");
+                Assert.True(elite == -1 || (string)monsters[elite]["type"] == "elite");
+            }
+        }
+        Assert.Equal(1, monsters[39]["counter"]);
+        Assert.Equal((2, "normal"), ((int)monsters[36]["counter"], (string)monsters[36]["type"]));
+        Assert.Equal((3, "normal"), ((int)monsters[40]["counter"], (string)monsters[40]["type"]));
+        Assert.Equal("boss", monsters[42]["type"]);
+    }
+
     [Fact]
     public void EveryCardSkillIsOneThatTheCharacterPlays()
     {

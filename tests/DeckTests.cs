@@ -29,6 +29,7 @@ public class DeckTests
         Assert.Equal("1 - 2", Play.Text(D + "/Page"));
 
         DragToDeck(4);
+        Assert.Equal(Play.Text(D + "/[Card]/4/Info"), game.mngDeck.objCursor.transform.Find("Big/Info").GetComponent<UILabel>().text);
         Assert.Equal("15/30", Play.Text(D + "/Count"));
         Assert.Equal("x0", Play.Text(D + "/[Card]/4/Count"));
         Assert.Equal("Heavy Strike", Play.Text(D + "/[Deck]/4/Face/Name"));
@@ -52,15 +53,18 @@ public class DeckTests
 
         Play.Do("click " + D + "/[Slot]/2");
         Assert.Equal("0/30", Play.Text(D + "/Count"));
-        Play.Do("click " + D + "/Rename");
-        game.mngDeck.txtDeckName.text = "Mine";
-        Play.Do("click " + D + "/DeckName/Submit");
+        Play.Do("click " + D + "/Rename", "type " + D + "/DeckName > Mine", "click " + D + "/DeckName/Submit");
         DragToDeck(0);
+        DragToDeck(1);
+        Play.Do("click " + D + "/[Deck]/1");
 
+        // The name typed and the card taken back are kept by the save at the game's end.
         game = Play.Restart();
         Assert.Equal(2, game.savCountDeckSlot);
-        Assert.Equal("Mine", game.savDeckName[1]);
         Assert.Equal(new[] { 0 }, game.savDeck2);
+        Play.Do("click UI Root/Camera/[Title]/2D Sprite/2D Sprite/GameObject", "wait 1",
+            "click UI Root/Camera/[Main]/[LobbyUI]/[UI]/[Bottom]/카드", "click " + D + "/[Slot]/2");
+        Assert.Equal("Mine", Play.Text(D + "/DeckName"));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +8,7 @@ public class KeyTests
     const string S = "UI Root/Camera/[StageSelect]";
     const string K = "UI Root/Camera/[TopUI]/[Key]";
     const string Timer = "UI Root/Camera/[TopUI]/StateBorder/Token/Timer";
+    const string Keys = "UI Root/Camera/[TopUI]/StateBorder/Token/Keys/";
 
     static void StartStage()
     {
@@ -24,6 +26,12 @@ public class KeyTests
         Play.ToLobby();
         StartStage();
         Assert.Equal("4:58", Play.Text(Timer));
+        Assert.Null(Play.Find(Keys + "9"));
+        Assert.NotNull(Play.Find(Keys + "8"));
+        game = Play.Restart();
+        Assert.Equal(9, TokenManager.cntToken);
+        Assert.Null(Play.Find(Keys + "9"));
+        Play.Do("click UI Root/Camera/[Title]/2D Sprite/2D Sprite/GameObject", "wait 1");
         Play.Do("click UI Root/Camera/[TopUI]/StateBorder/Token/+");
         Assert.Equal("5", Play.Text(K + "/Buy/Price"));
         Play.Do("click " + K + "/Buy/OK", "wait 1");
@@ -42,7 +50,7 @@ public class KeyTests
         Assert.Equal(9, TokenManager.cntToken);
         Play.Do("wait 4");
         Assert.Equal(10, TokenManager.cntToken);
-        Assert.NotNull(Play.Find("UI Root/Camera/[TopUI]/StateBorder/Token/Keys/9"));
+        Assert.NotNull(Play.Find(Keys + "9"));
     }
 
     [Fact]
@@ -56,6 +64,15 @@ public class KeyTests
         // 650 s away and 10 s already waited: two keys and 60 s of the next; the start took a few.
         Assert.Equal(7, TokenManager.cntToken);
         Assert.StartsWith("3:5", Play.Text(Timer));
+
+        // A 150 s pause (the last save of LastTime and the pause's own clock both 150 s back) counts
+        // once: with the 60 s waited, no key.
+        TokenManager token = UnityEngine.Object.FindObjectOfType<TokenManager>();
+        Play.Do("pause");
+        PlayerPrefs.SetString("LastTime", DateTime.Now.AddSeconds(-150).ToString());
+        typeof(TokenManager).GetField("homebutton", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(token, DateTime.Now.AddSeconds(-150));
+        Play.Do("resume");
+        Assert.Equal(7, TokenManager.cntToken);
 
         Play.Do("pause");
         PlayerPrefs.SetString("LastTime", DateTime.Now.AddSeconds(-900).ToString());

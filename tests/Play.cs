@@ -12,11 +12,12 @@ public static class Play
         return Begin();
     }
 
-    // Quits and starts again on the saved PlayerPrefs, as a second run of the host does.
+    // Quits as the host does (the app paused, then the save written) and starts again on the saved
+    // PlayerPrefs, as a second run of the host does.
     public static Singleton Restart()
     {
         string file = Path.GetTempFileName();
-        PlayerPrefs.Save(file);
+        Host.End(file);
         Engine.Reset();
         PlayerPrefs.Load(file);
         File.Delete(file);

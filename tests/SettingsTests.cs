@@ -32,9 +32,13 @@ public class SettingsTests
         Assert.Equal(1f, Play.Find(W + "/Lang/KR").GetComponent<UI2DSprite>().color.a);
         Assert.Null(Play.Find(C + "[Tutorial]/0"));
         Assert.Equal("Attack Up", Play.Text(C + "[Tutorial]/1/7/2/0/Name"));
+        Assert.Equal("「효과 종류」", Play.Text(C + "[Tutorial]/1/7/3"));
 
+        // A Korean start reads the Korean columns and lights KR.
         Play.Restart();
         Assert.Equal("네오", Play.Text("UI Root/[Texts]/0"));
+        Assert.Equal("name", SetLanguage.nameLanguage);
+        Assert.Equal(1f, Object.FindObjectOfType<SetLanguage>().btnLanguage[1].color.a);
         Play.Do("click " + C + "[Title]/2D Sprite/2D Sprite/GameObject", "wait 1",
             "click " + C + "[Main]/[LobbyUI]/[UI]/Opt", "click " + W + "/Lang/EN");
         Assert.Equal("无名", Play.Text("UI Root/[Texts]/0"));

@@ -21,6 +21,10 @@ public class StatusTests
         Play.Do("click " + U + "/[Chapter]/Chapter 2");
         Assert.NotNull(Play.Find(U + "/[Chapter]/Chapter 2/Select"));
         Assert.Equal("Chapter 2", Play.Text(U + "/[Memories]/Title"));
+        // A locked chapter's button takes no touch.
+        Play.Do("click " + U + "/[Chapter]/Chapter 3");
+        Assert.Null(Play.Find(U + "/[Chapter]/Chapter 3/Select"));
+        Assert.Equal("Chapter 2", Play.Text(U + "/[Memories]/Title"));
         Assert.NotNull(Play.Find(U + "/[Memories]/0"));
         Assert.Null(Play.Find(U + "/[Memories]/1"));
 
@@ -39,5 +43,11 @@ public class StatusTests
         Play.Do("click " + U + "/[Skill]/0", "click " + U + "/[Buy]/OK");
         Assert.Equal(0, game.cntTear);
         Assert.Equal(1, PlayerPrefs.GetInt("Skill0"));
+
+        // The counts bought are shown again after a restart.
+        Play.Restart();
+        Play.Do("click UI Root/Camera/[Title]/2D Sprite/2D Sprite/GameObject", "wait 1",
+            "click UI Root/Camera/[Main]/[LobbyUI]/[UI]/[Bottom]/내 정보");
+        Assert.Equal("1", Play.Text(U + "/[Skill]/1/Skill 1"));
     }
 }

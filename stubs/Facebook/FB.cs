@@ -1,5 +1,5 @@
 // Stand-in for the Facebook SDK (Facebook.Unity): Init marks the SDK initialised and calls back;
-// ActivateApp only records that it was sent.
+// ActivateApp prints and records that it was sent.
 namespace Facebook.Unity
 {
     public delegate void InitDelegate();
@@ -29,6 +29,7 @@ namespace Facebook.Unity
 
         public static void ActivateApp()
         {
+            System.Console.WriteLine("[facebook] ActivateApp");
             activated = true;
         }
     }

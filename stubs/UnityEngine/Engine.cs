@@ -15,6 +15,8 @@ namespace UnityEngine
         internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         internal static int frame;
+        // Game time in a double, so that no frame's time is lost to float rounding.
+        static double clock;
 
         public static bool quitRequested;
 
@@ -70,7 +72,8 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
             frame++;
             Time.deltaTime = FrameTime * Time.timeScale;
-            Time.time += Time.deltaTime;
+            clock += Time.deltaTime;
+            Time.time = (float)clock;
         }
 
         static void RunCoroutines(bool endOfFrame)
@@ -105,6 +108,7 @@ namespace UnityEngine
             frame = 0;
             Input.releasedFrame = -1;
             quitRequested = false;
+            clock = 0;
             Time.time = 0;
             Time.timeScale = 1;
             Time.deltaTime = FrameTime;
