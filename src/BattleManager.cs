@@ -827,10 +827,11 @@ public class BattleManager : MonoBehaviour
     {
         viewMode = mode;
         for (int i = 0; i < trnViewCard.GetChild(1).childCount; i++)
+        {
             O.FF(trnViewCard.GetChild(1).GetChild(i));
-        // A view card shows the burn of the card it stands for, not one left from an earlier view.
-        for (int i = 0; i < trnViewCard.GetChild(1).childCount; i++)
+            // A view card shows the burn of the card it stands for, not one left from an earlier view.
             trnViewCard.GetChild(1).GetChild(i).GetComponent<StateCard>().isBurn = false;
+        }
         switch (mode)
         {
             case ViewMode.Deck:
