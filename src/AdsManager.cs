@@ -21,6 +21,7 @@ public class AdsManager : MonoBehaviour
         // The cooldown in seconds is restored from PlayerPrefs, and a missing key reads as 0,
         // which makes the ad available at once.
         timeDelay = PlayerPrefs.GetInt("Cool");
+        CheckDelay();
         StartCoroutine(AdsCoolTime());
     }
     void Initialize()
@@ -41,9 +42,10 @@ public class AdsManager : MonoBehaviour
             Advertisement.Show(rewarded_video_id, options);
         }
 
-        // A 3-second delay is set whether or not an ad was ready. A finished ad later replaces it
-        // with the full cooldown.
-        timeDelay = 3;
+        // A delay of at least 3 seconds is set whether or not an ad was ready, so a running
+        // cooldown is not shortened. A finished ad later replaces it with the full cooldown.
+        if (timeDelay < 3)
+            timeDelay = 3;
     }
     public void GetFreeJem()
     {

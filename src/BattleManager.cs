@@ -132,6 +132,7 @@ public class BattleManager : MonoBehaviour
             numStage = UnityEngine.Random.Range(1, 8) * 5 - 1;
         else
             numStage = UnityEngine.Random.Range(1, 8) * 5;
+        isBoss = numStage % 5 == 0;
 
         O.FF(objSelect.transform.GetChild(0));
         O.FF(objSelect.transform.GetChild(1));
@@ -174,14 +175,16 @@ public class BattleManager : MonoBehaviour
             {
                 for (int i = 0; i < nn; i++)
                 {
-                    if ((int)Singleton.Instance.dbStage[UnityEngine.Random.Range(36, 39)]["normal_" + act] != -1)
-                        listStage.Add((int)Singleton.Instance.dbStage[UnityEngine.Random.Range(36, 38)]["normal_" + act]);
+                    int row = UnityEngine.Random.Range(36, 39);
+                    if ((int)Singleton.Instance.dbStage[row]["normal_" + act] != -1)
+                        listStage.Add((int)Singleton.Instance.dbStage[row]["normal_" + act]);
                 }
                 for (int i = 0; i < ne; i++)
                 {
-                    if ((int)Singleton.Instance.dbStage[UnityEngine.Random.Range(36, 39)]["elite_" + act]
+                    int row = UnityEngine.Random.Range(36, 39);
+                    if ((int)Singleton.Instance.dbStage[row]["elite_" + act]
                         != -1)
-                        listStage.Add((int)Singleton.Instance.dbStage[UnityEngine.Random.Range(36, 38)]["elite_" + act]);
+                        listStage.Add((int)Singleton.Instance.dbStage[row]["elite_" + act]);
                 }
             }
 
@@ -1581,7 +1584,7 @@ public class BattleManager : MonoBehaviour
                 PlayerPrefs.SetInt("Qunique" + 2, PlayerPrefs.GetInt("Qunique" + 2) + 1);
                 PlayerPrefs.SetInt("Qunique" + 1, PlayerPrefs.GetInt("Qunique" + 1) + 1);
 
-                PlayerPrefs.SetInt("MaxStage", Singleton.Instance.maxStage);
+                PlayerPrefs.SetInt("MaxStage", Singleton.Instance.maxStage + 1);
                 Singleton.Instance.maxStage++;
 
                 O.FF(btnNormal);

@@ -32,6 +32,7 @@ public class ControlArtifact : MonoBehaviour
 			// isOnSlot is cleared on every release so a later press does not equip to a stale
 			// slot.
 			isOnSlot = false;
+			isOnCursor = false;
 			Singleton.Instance.mngAngel.objArtifactInfo.FF();
 			Singleton.Instance.mngAngel.objCursor.FF();
 

@@ -152,7 +152,7 @@ public class DeckManager : MonoBehaviour
 	// 페이지 UP/DOWN
 	public void UpPage ()
 	{
-		if (numPage == _page.Count / 8 + (_page.Count % 8 > 0 ? 1 : 0))
+		if (numPage >= _page.Count / 8 + (_page.Count % 8 > 0 ? 1 : 0))
 			return;
 
 		numPage++;

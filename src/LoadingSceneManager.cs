@@ -46,7 +46,8 @@ public class LoadingSceneManager : MonoBehaviour
             isDone = true;
             Debug.Log(timer);
 
-            // IsLoadGame is already true here, so StartUnLoad skips its body.
+            // IsLoadGame is cleared so that StartUnLoad runs its body.
+            IsLoadGame = false;
             StartCoroutine("StartUnLoad");
 
             O.FF(asdf); 
@@ -105,6 +106,7 @@ public class LoadingSceneManager : MonoBehaviour
 
         StartCoroutine("StartLoad", "Main");
 
+        StopCoroutine("Timer");
         StartCoroutine("Timer");
     }
 }

@@ -23,8 +23,8 @@ public class SinarioManager : MonoBehaviour {
 	public Color clrNPC;
 
 	/// <summary>
-	/// Set only by ClickPresent and never cleared here, so once the gift is accepted the epilogue's
-	/// waiting loop lets the rest of the scene run.
+	/// Set by ClickPresent and cleared when the epilogue starts, so once the gift is accepted the
+	/// epilogue's waiting loop lets the rest of the scene run.
 	/// </summary>
 	bool isClick = false;
 
@@ -49,6 +49,7 @@ public class SinarioManager : MonoBehaviour {
 			StartCoroutine ("StartProlog");
 		} 
 		if(type ==  Sinario.Epilogue){
+			isClick = false;
 			PlayerPrefs.SetInt ("Epilogue", 1);
 			StartCoroutine ("StartEpilogue");
 		}

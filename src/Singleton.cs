@@ -511,7 +511,7 @@ public class Singleton : MonoBehaviour
                 savDeck5.Add(PlayerPrefs.GetInt("Deck5" + i));
             }
         }
-        // savDeckC is appended to rather than recreated.
+        savDeckC = new List<int>();
         for (int i = 0; i < 30; i++)
         {
             if (PlayerPrefs.HasKey("DeckC" + i))

@@ -1437,15 +1437,15 @@ public class StateCharacter : MonoBehaviour {
 
 					// 5장 사용할 때마다 코스트 1 회복
 					case "Five":
-						// When the counter reaches 4, cost is given back on every use until the
-						// counter is reset below. Only the first "Five" relic counts up in each
-						// call, because num2 guards it.
+						// The use that finds the counter at 4 gives cost back and counts up to 5,
+						// and the counter is reset below. Only the first "Five" relic counts up in
+						// each call, because num2 guards it.
 						if (cntUseCard >= 4)
 						{
 							currCost++;
 							SetCost();
 						}
-						else if (!num2)
+						if (!num2)
 						{
 							num2 = true;
 							cntUseCard++;
@@ -1870,10 +1870,12 @@ public class StateCharacter : MonoBehaviour {
 				
 				case "Draw" :
 				{
+					// The id is read first, as the draw may put a drawn card into this card's slot.
+					int numCard = card.numCard;
 					yield return StartCoroutine(DrawCard(tmpFix));
 					// Id 39 within a block of 51 blocks further draws until the next StartTurn
 					// clears cantDraw.
-					if (card.numCard % 51 == 39)
+					if (numCard % 51 == 39)
 					{
 						cantDraw = true;
 					}

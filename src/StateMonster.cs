@@ -256,6 +256,7 @@ public class StateMonster : MonoBehaviour
 
     public void Damaged(int dmg)
     {
+        int lastHP = currHP;
         Tween.Position_PlayF(Singleton.Instance.mngBattle.gameObject);
         SoundManager.Instance.PlaySoundEffect((SoundManager.sfx)Random.Range(31, 34));
         StartCoroutine(EffectManager.Instance.ExcuteEffect(6, transform));
@@ -339,7 +340,7 @@ public class StateMonster : MonoBehaviour
         SetHP();
 
         //몬스터 죽기
-        if (currHP <= 0)
+        if (currHP <= 0 && lastHP > 0)
         {
             StartCoroutine(Dead());
         }
@@ -544,10 +545,11 @@ public class StateMonster : MonoBehaviour
         {
             if (listBuff[i] == 126)
             {
-                // Buff 126 deals its count to this enemy every turn. The counter is stepped back
-                // to undo the count that Damaged may add.
+                // Buff 126 deals its count to this enemy every turn. The counter is set back to
+                // undo the count or the reset that Damaged may make.
+                int cntAtk = StateCharacter.cntAtk;
                 Damaged(listBuffcnt[i]);
-                StateCharacter.cntAtk--;
+                StateCharacter.cntAtk = cntAtk;
             }
         }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 public class AdsTests
@@ -17,10 +18,11 @@ public class AdsTests
         Assert.Null(Play.Find(A + "/Ad"));
         Assert.StartsWith("4:5", Play.Text(A + "/Delay"));
 
-        // The cool-down is saved: after a restart the button shows, but gives nothing till it ends.
+        // The cool-down is saved: after a restart the countdown shows in place of the button.
         game = Play.Restart();
-        Play.Do(Title, "wait 1", "click " + A + "/Ad", "wait 1");
-        Assert.Equal("5", game.txtJem.text);
+        Play.Do(Title, "wait 1");
+        Assert.Null(Play.Find(A + "/Ad"));
+        Assert.StartsWith("4:5", Play.Text(A + "/Delay"));
         PlayerPrefs.SetInt("Cool", 2);
         game = Play.Restart();
         Play.Do(Title, "wait 3");
@@ -44,6 +46,15 @@ public class AdsTests
             Play.Do("click " + C + "[Battle]/[UI]/TurnEnd", "wait 6");
         }
         Assert.NotNull(Play.Find(C + "[Battle]/[Directing]/[Death]"));
+
+        // A skipped ad brings nothing back and leaves the cool-down as it was (the click is sent
+        // without a frame, so that the ad can be skipped before it plays).
+        Play.Find(C + "[Battle]/[Directing]/[Death]/GameObject/ad").SendMessage("OnClick");
+        AdPlayback skipped = Object.FindObjectOfType<AdPlayback>();
+        Object.Destroy(skipped.gameObject);
+        skipped.options.resultCallback(ShowResult.Skipped);
+        Assert.NotNull(Play.Find(C + "[Battle]/[Directing]/[Death]"));
+        Assert.InRange(AdsManager.adsmanager.timeDelay, 250, 300);
         Play.Do("click " + C + "[Battle]/[Directing]/[Death]/GameObject/ad", "wait 1");
         Assert.Null(Play.Find(C + "[Battle]/[Directing]/[Death]"));
         Assert.Equal(StateCharacter.maxHp, StateCharacter.currHP);

@@ -54,6 +54,12 @@ public class AngelTests
         Play.Do("press " + A + "/[Relic]/1/22", "wait 0.3", "touch " + A + "/Cursor > " + A + "/[Info]/Slots/-1",
             "release " + A + "/[Relic]/1/22");
         Assert.Equal(22, game.savEquipRelic[2]);
+        // Opened again, the angel takes 24 in its second slot; its relic icons are named by slot.
+        Play.Do("click " + A + "/[Angel]/0", "click " + A + "/[Angel]/1", "press " + A + "/[Relic]/0/24", "wait 0.3",
+            "touch " + A + "/Cursor > " + A + "/[Info]/Slots/-1", "release " + A + "/[Relic]/0/24");
+        Assert.Equal(24, game.savEquipRelic[3]);
+        Assert.Equal("relic22", Play.Find(A + "/[Angel]/1/Relics/1").GetComponent<UI2DSprite>().sprite2D.name);
+        Assert.Equal("relic24", Play.Find(A + "/[Angel]/1/Relics/2").GetComponent<UI2DSprite>().sprite2D.name);
         game = Play.Restart();
         Assert.Equal(115.5f, game.cntCharAtk, 3);
         Assert.Equal(100, game.cntCharDef);

@@ -108,6 +108,22 @@ public class BattleRuleTests
         Assert.Equal(0, neo.currArmor);
     }
 
+    // Five Stars gives a cost back on every fifth card; Last Draw blocks the turn's later draws.
+    [Fact]
+    public void FiveStarsGivesACostBackOnEveryFifthCardAndLastDrawBlocksLaterDraws()
+    {
+        Fight(new[] { 39, 22, 3, 3, 3 }, 30);
+        for (int i = 0; i < 3; i++)
+            BattleTests.Use(Card("Guard"), B + "Character");
+        BattleTests.Use(Card("Last Draw"), B + "Character");
+        Assert.Equal(4, BattleTests.Hand().Length);
+        BattleTests.Use(Card("Blood Pact"), B + "Character");
+        Assert.Equal(3, BattleTests.Hand().Length);
+        Assert.Equal("4", Play.Text(B + "[UI]/CostText"));
+        BattleTests.Use(Card("Guard"), B + "Character");
+        Assert.Equal("4", Play.Text(B + "[UI]/CostText"));
+    }
+
     // A monster's attack up adds to its hits and its defence down takes from the armour it gains.
     [Fact]
     public void MonsterBuffsChangeItsHitsAndItsArmour()

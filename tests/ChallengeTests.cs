@@ -91,7 +91,12 @@ public class ChallengeTests
         StateCard reward = Play.Find(B + "[ChallengeReward]/Cards/1").GetComponent<StateCard>();
         Assert.Equal(game.dbCards[reward.numCard]["name_en"], Play.Text(B + "[ChallengeReward]/Cards/1/Name"));
         int owned = game.savCountCards[reward.numCard];
+        // A round's monsters come from the pool rows drawn: with rows 36 and 37 empty, from row 38.
+        foreach (int row in new[] { 36, 37 })
+            foreach (string column in new[] { "normal_1", "normal_2", "normal_3", "elite_1", "elite_2", "elite_3" })
+                game.dbStage[row][column] = -1;
         Play.Do("click " + B + "[ChallengeReward]/Cards/1", "wait 10");
+        Assert.Contains(BattleManager.numMonster, new[] { 22, 29, 36, 25, 32, 39 });
         Assert.True(game.savCards[reward.numCard]);
         Assert.Equal(owned + 1, game.savCountCards[reward.numCard]);
         Assert.Equal(6, PlayerPrefs.GetInt("ChallengeStage"));

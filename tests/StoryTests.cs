@@ -31,13 +31,12 @@ public class StoryTests
         Singleton game = Play.Start();
         Play.Do("click " + C + "[Title]/2D Sprite/2D Sprite/GameObject", "wait 1",
             "click " + P + "/Label (2)/Start (1)", "wait 1");
-        game.currStage = 35;
-        game.maxStage = 36;
-        BattleManager battle = game.mngBattle;
-        battle.gameObject.SetActive(true);
-        battle.btnNormal.gameObject.SetActive(false);
-        battle.btnEpilogue.gameObject.SetActive(true);
-        battle.objWinUI.SetActive(true);
+        game.maxStage = 35;
+        game.cntBaseAtk = 100000;
+        BattleTests.Fight(35);
+        BattleTests.Win(() => Play.Find(C + "[Battle]/[Directing]/[Win]/epilogue") != null);
+        // The first clear of the last stage is saved at once.
+        Assert.Equal(36, PlayerPrefs.GetInt("MaxStage"));
         Play.Do("click " + C + "[Battle]/[Directing]/[Win]/epilogue", "wait 100");
 
         Assert.Null(Play.Find(C + "[Battle]"));
