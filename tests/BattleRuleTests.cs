@@ -129,7 +129,7 @@ public class BattleRuleTests
     public void MonsterBuffsChangeItsHitsAndItsArmour()
     {
         Singleton game = BattleTests.Lobby();
-        foreach (string column in new[] { "normal_1", "normal_2", "normal_3", "elite_1", "elite_2", "elite_3" })
+        foreach (string column in BattleTests.Columns)
             game.dbStage[1][column] = 1;
         BattleTests.Fight(1);
         StateMonster[] monsters = BattleTests.Monsters();

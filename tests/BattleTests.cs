@@ -9,6 +9,9 @@ public class BattleTests
     const string U = B + "[UI]/";
     const string W = B + "[Directing]/[Win]/";
 
+    // A stage row's monster columns.
+    internal static readonly string[] Columns = { "normal_1", "normal_2", "normal_3", "elite_1", "elite_2", "elite_3" };
+
     // From the title past the prologue to the lobby.
     internal static Singleton Lobby()
     {
@@ -123,7 +126,7 @@ public class BattleTests
     public void MonstersShowTheirFixedBuffsWhenTheirFightStarts()
     {
         Singleton game = Lobby();
-        foreach (string column in new[] { "normal_1", "normal_2", "normal_3", "elite_1", "elite_2", "elite_3" })
+        foreach (string column in Columns)
             game.dbStage[1][column] = 0;
         Fight(1);
         Assert.Equal(2, Monsters().Length);

@@ -93,7 +93,7 @@ public class ChallengeTests
         int owned = game.savCountCards[reward.numCard];
         // A round's monsters come from the pool rows drawn: with rows 36 and 37 empty, from row 38.
         foreach (int row in new[] { 36, 37 })
-            foreach (string column in new[] { "normal_1", "normal_2", "normal_3", "elite_1", "elite_2", "elite_3" })
+            foreach (string column in BattleTests.Columns)
                 game.dbStage[row][column] = -1;
         Play.Do("click " + B + "[ChallengeReward]/Cards/1", "wait 10");
         Assert.Contains(BattleManager.numMonster, new[] { 22, 29, 36, 25, 32, 39 });

@@ -63,7 +63,7 @@ public class DataTests
         List<Dictionary<string, object>> stages = Table("stages");
         for (int stage = 1; stage < stages.Count; stage++)
         {
-            Assert.Contains(new[] { "normal_1", "normal_2", "normal_3", "elite_1", "elite_2", "elite_3" },
+            Assert.Contains(BattleTests.Columns,
                 column => (int)stages[stage][column] != -1);
         }
         foreach (Dictionary<string, object> monster in Table("monsters"))
