@@ -1,5 +1,3 @@
-// The game's own class, missing from the first commit: the battle deck's size limit.
-
 /// <summary>
 /// Battle constants. maxAvailable is the deck size, the same 30 that ControlDeck.EquipCard allows.
 /// </summary>

@@ -1,4 +1,3 @@
-// The game's own class, missing from the first commit: reads the data tables (src/Data).
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;

@@ -1,4 +1,3 @@
-// The game's own class, missing from the first commit: builds an object's hierarchy path.
 using UnityEngine;
 
 /// <summary>

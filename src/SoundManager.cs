@@ -1,4 +1,3 @@
-// The game's own class, missing from the first commit: plays the music and the sound effects.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-// The game's own class, missing from the first commit: the card component and its face.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,5 @@
-// The game's own class, missing from the first commit: a second position tween (the attack
-// lunge) for an object that also carries a TweenPosition (the hit shake).
+// A second position tween (the attack lunge) for an object that also carries a TweenPosition (the
+// hit shake).
 using UnityEngine;
 
 /// <summary>
