@@ -1,5 +1,6 @@
 /// <summary>
-/// Battle constants. maxAvailable is the deck size, the same 30 that ControlDeck.EquipCard allows.
+/// Battle constants. maxAvailable is the deck size: ControlDeck.EquipCard's limit and the number of
+/// deck slots that Singleton and ChallengeMode save and load.
 /// </summary>
 public static class Battle
 {

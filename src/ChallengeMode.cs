@@ -120,9 +120,8 @@ public class ChallengeMode : MonoBehaviour
 		PlayerPrefs.DeleteKey("ChallengeHP");
 		PlayerPrefs.SetInt("ChallengeStage", 1);
 		PlayerPrefs.SetInt("ChallengeScore", 0);
-		// Deck slots are stored as "DeckC0".."DeckC29". The loop bound must match the 30-card deck
-		// size used everywhere else here.
-		for (int i = 0; i < 30; i++)
+		// Deck slots are stored as "DeckC0".."DeckC29".
+		for (int i = 0; i < Battle.maxAvailable; i++)
 		{
 			PlayerPrefs.DeleteKey("DeckC" + i);
 		}
@@ -137,7 +136,7 @@ public class ChallengeMode : MonoBehaviour
 	public void EntryMakeDeck()
 	{
 		Singleton.Instance.savDeckC = new List<int>();
-		for (int i = 0; i < 30; i++)
+		for (int i = 0; i < Battle.maxAvailable; i++)
 		{
 			if (PlayerPrefs.HasKey("DeckC" + i))
 			{
@@ -182,7 +181,7 @@ public class ChallengeMode : MonoBehaviour
 		// here too.
 		listDeckC = Singleton.Instance.savDeckC;
 		List<int> listDeckDistnctC = listDeckC.Distinct().ToList();
-		txtDeckCount.text = listDeckC.Count + "/" + 30;
+		txtDeckCount.text = listDeckC.Count + "/" + Battle.maxAvailable;
 
 		// Every row is hidden first so rows left over from a longer earlier list do not stay
 		// visible. This assumes trnDeckList has at least as many children as there are distinct
@@ -244,7 +243,7 @@ public class ChallengeMode : MonoBehaviour
 
 		// Fewer than 30 cards triggers a new choice. This method and SelectCard call each other
 		// once per pick until the deck is full.
-		if (listDeckC.Count < 30)
+		if (listDeckC.Count < Battle.maxAvailable)
 		{
 			SetChoiceCard();
 		}
@@ -365,7 +364,7 @@ public class ChallengeMode : MonoBehaviour
 	{
 		Singleton.Instance.savDeckC.Add(ButtonClick.currentObj.GetComponent<StateCard>().numCard);
 
-		for (int i = 0; i < 30; i++)
+		for (int i = 0; i < Battle.maxAvailable; i++)
 		{
 			if (i < Singleton.Instance.savDeckC.Count)
 			{

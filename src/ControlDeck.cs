@@ -46,7 +46,7 @@ public class ControlDeck : MonoBehaviour {
 		if(Singleton.Instance.savCountCards[numCard] < 1){
 			return;
 		}
-		if(DeckManager.currDeck.Count >= 30){
+		if(DeckManager.currDeck.Count >= Battle.maxAvailable){
 			return;
 		}
 		// Putting a card into the deck takes one copy out of the owned count; taking it out gives

@@ -472,7 +472,7 @@ public class Singleton : MonoBehaviour
         savDeck1 = new List<int>();
         // Up to 30 slots per deck are read. Missing keys are skipped, so the list holds only the
         // slots that exist, in slot order.
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < Battle.maxAvailable; i++)
         {
             if (PlayerPrefs.HasKey("Deck1" + i))
             {
@@ -480,7 +480,7 @@ public class Singleton : MonoBehaviour
             }
         }
         savDeck2 = new List<int>();
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < Battle.maxAvailable; i++)
         {
             if (PlayerPrefs.HasKey("Deck2" + i))
             {
@@ -488,7 +488,7 @@ public class Singleton : MonoBehaviour
             }
         }
         savDeck3 = new List<int>();
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < Battle.maxAvailable; i++)
         {
             if (PlayerPrefs.HasKey("Deck3" + i))
             {
@@ -496,7 +496,7 @@ public class Singleton : MonoBehaviour
             }
         }
         savDeck4 = new List<int>();
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < Battle.maxAvailable; i++)
         {
             if (PlayerPrefs.HasKey("Deck4" + i))
             {
@@ -504,7 +504,7 @@ public class Singleton : MonoBehaviour
             }
         }
         savDeck5 = new List<int>();
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < Battle.maxAvailable; i++)
         {
             if (PlayerPrefs.HasKey("Deck5" + i))
             {
@@ -512,7 +512,7 @@ public class Singleton : MonoBehaviour
             }
         }
         savDeckC = new List<int>();
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < Battle.maxAvailable; i++)
         {
             if (PlayerPrefs.HasKey("DeckC" + i))
             {
@@ -589,7 +589,7 @@ public class Singleton : MonoBehaviour
         }
         // Slots at or beyond the current deck size are deleted. Without this, a shrunken deck
         // would reload its old trailing cards.
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < Battle.maxAvailable; i++)
         {
             if (i < savDeck1.Count)
             {
@@ -600,7 +600,7 @@ public class Singleton : MonoBehaviour
                 PlayerPrefs.DeleteKey("Deck1" + i);
             }
         }
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < Battle.maxAvailable; i++)
         {
             if (i < savDeck2.Count)
             {
@@ -611,7 +611,7 @@ public class Singleton : MonoBehaviour
                 PlayerPrefs.DeleteKey("Deck2" + i);
             }
         }
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < Battle.maxAvailable; i++)
         {
             if (i < savDeck3.Count)
             {
@@ -622,7 +622,7 @@ public class Singleton : MonoBehaviour
                 PlayerPrefs.DeleteKey("Deck3" + i);
             }
         }
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < Battle.maxAvailable; i++)
         {
             if (i < savDeck4.Count)
             {
@@ -633,7 +633,7 @@ public class Singleton : MonoBehaviour
                 PlayerPrefs.DeleteKey("Deck4" + i);
             }
         }
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < Battle.maxAvailable; i++)
         {
             if (i < savDeck5.Count)
             {
@@ -644,7 +644,7 @@ public class Singleton : MonoBehaviour
                 PlayerPrefs.DeleteKey("Deck5" + i);
             }
         }
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < Battle.maxAvailable; i++)
         {
             if (i < savDeckC.Count)
             {
