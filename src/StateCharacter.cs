@@ -1145,33 +1145,33 @@ public class StateCharacter : MonoBehaviour {
 	/// Adds a count to a buff that is already present; otherwise appends a new entry. listBuff and
 	/// listBuffcnt stay parallel and must change together.
 	/// </summary>
-	public IEnumerator AddBuff (int num, int cnt)
+	public IEnumerator AddBuff (int numBuff, int cnt)
 	{
 
 		// Important Buff : ATK, DEF, HP, COST
 		// Important BuffData : Term, BuffNumber, BuffCount
 
-		bool check = true;
+		bool isAdd = true;
 
 		// Same buff -> add count
 		for (int i = 0; i < listBuff.Count; i++)
 		{
 			// A repeated id only raises its count. Because of this, immunity is checked only when
 			// a debuff is new, so an existing debuff keeps stacking even while a guard is active.
-			if (listBuff[i] == num)
+			if (listBuff[i] == numBuff)
 			{
 				listBuffcnt[i] += cnt;
-				check = false;
+				isAdd = false;
 				break;
 			}
 		}
 
-		if (check)
+		if (isAdd)
 		{
 			// Not debuff -> add new buff
-			if ((string)Singleton.Instance.dbBuff[num - 100]["type"] != "debuff")
+			if ((string)Singleton.Instance.dbBuff[numBuff - 100]["type"] != "debuff")
 			{
-				listBuff.Add(num);
+				listBuff.Add(numBuff);
 				listBuffcnt.Add(cnt);
 			}
 			else
@@ -1180,19 +1180,19 @@ public class StateCharacter : MonoBehaviour {
 				bool isImmune = false;
 
 				// Immune status
-				if (isImmuneAtk && num == 104)
+				if (isImmuneAtk && numBuff == 104)
 				{
 					isImmune = true;
 				}
 
-				if (isImmuneDef && num == 105)
+				if (isImmuneDef && numBuff == 105)
 				{
 					isImmune = true;
 				}
 
 				
 
-				if (isImmuneHp && num == 106)
+				if (isImmuneHp && numBuff == 106)
 				{
 					isImmune = true;
 				}
@@ -1215,7 +1215,7 @@ public class StateCharacter : MonoBehaviour {
 				
 				if (!isImmune)
 				{
-					listBuff.Add(num);
+					listBuff.Add(numBuff);
 					listBuffcnt.Add(cnt);
 				}
 
@@ -1228,9 +1228,9 @@ public class StateCharacter : MonoBehaviour {
 		SetBuff();
 
 		// Buff text anim
-		if ((string)Singleton.Instance.dbBuff[num - 100]["type"] == "buff")
+		if ((string)Singleton.Instance.dbBuff[numBuff - 100]["type"] == "buff")
 		{
-			trnTextEffect[3].GetComponent<UILabel>().text = (string)Singleton.Instance.dbBuff[num - 100][SetLanguage.nameLanguage];
+			trnTextEffect[3].GetComponent<UILabel>().text = (string)Singleton.Instance.dbBuff[numBuff - 100][SetLanguage.nameLanguage];
 
 			// Reset
 			trnTextEffect[3].GetComponent<TweenScale>().ResetToBeginning();
@@ -1246,7 +1246,7 @@ public class StateCharacter : MonoBehaviour {
 		}
 		else
 		{
-			trnTextEffect[4].GetComponent<UILabel>().text = (string)Singleton.Instance.dbBuff[num - 100][SetLanguage.nameLanguage];
+			trnTextEffect[4].GetComponent<UILabel>().text = (string)Singleton.Instance.dbBuff[numBuff - 100][SetLanguage.nameLanguage];
 
 			// Reset
 			trnTextEffect[4].GetComponent<TweenScale>().ResetToBeginning();

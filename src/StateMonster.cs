@@ -169,14 +169,14 @@ public class StateMonster : MonoBehaviour
         SetBuff();
     }
 
-    public IEnumerator AddBuff(int num, int cnt)
+    public IEnumerator AddBuff(int numBuff, int cnt)
     {
         bool isAdd = true;
         // A buff already present only stacks its count, so each id appears once and the two lists
         // stay parallel.
         for (int i = 0; i < listBuff.Count; i++)
         {
-            if (listBuff[i] == num)
+            if (listBuff[i] == numBuff)
             {
                 listBuffcnt[i] += cnt;
                 isAdd = false;
@@ -186,16 +186,16 @@ public class StateMonster : MonoBehaviour
 
         if (isAdd)
         {
-            listBuff.Add(num);
+            listBuff.Add(numBuff);
             listBuffcnt.Add(cnt);
         }
 
         SetBuff();
 
         // The message uses the buff row's own type to pick the buff or the debuff effect slot.
-        if ((string)Singleton.Instance.dbBuff[num - 100]["type"] == "buff")
+        if ((string)Singleton.Instance.dbBuff[numBuff - 100]["type"] == "buff")
         {
-            trnTextEffect[3].GetComponent<UILabel>().text = (string)Singleton.Instance.dbBuff[num - 100][SetLanguage.nameLanguage];
+            trnTextEffect[3].GetComponent<UILabel>().text = (string)Singleton.Instance.dbBuff[numBuff - 100][SetLanguage.nameLanguage];
             trnTextEffect[3].GetComponent<TweenScale>().ResetToBeginning();
             trnTextEffect[3].GetComponent<TweenScale>().PlayForward();
             SoundManager.Instance.PlaySoundEffect(SoundManager.sfx.Buff1);
@@ -204,7 +204,7 @@ public class StateMonster : MonoBehaviour
         }
         else
         {
-            trnTextEffect[4].GetComponent<UILabel>().text = (string)Singleton.Instance.dbBuff[num - 100][SetLanguage.nameLanguage];
+            trnTextEffect[4].GetComponent<UILabel>().text = (string)Singleton.Instance.dbBuff[numBuff - 100][SetLanguage.nameLanguage];
             trnTextEffect[4].GetComponent<TweenScale>().ResetToBeginning();
             trnTextEffect[4].GetComponent<TweenScale>().PlayForward();
             SoundManager.Instance.PlaySoundEffect(SoundManager.sfx.DeBuff1);
