@@ -50,7 +50,7 @@ public class StateCharacter : MonoBehaviour {
 	public Transform eftSkill;
 	public int dmgBurn; // 남은 횟수
 
-	int isUsed;
+	int cntSkillUse;
 	bool usingSkill;
 
 	public static bool isBlind, isNoBlind;
@@ -124,7 +124,7 @@ public class StateCharacter : MonoBehaviour {
 
         isPiercDamage = false;
         cntNextDraw = cntBaseDraw;
-        isUsed = 1;
+        cntSkillUse = 1;
 		SetSkill();
 		LoadStat();
 
@@ -166,9 +166,9 @@ public class StateCharacter : MonoBehaviour {
 
 	void SetSkill()
 	{
-		// The skill panel is shown only while uses are left; isUsed starts at 1 and each "Skill"
-		// relic adds one.
-		if (isUsed < 1 || Singleton.Instance.numSelectSkill == -1)
+		// The skill panel is shown only while uses are left; cntSkillUse starts at 1 and each
+		// "Skill" relic adds one.
+		if (cntSkillUse < 1 || Singleton.Instance.numSelectSkill == -1)
 		{
 			O.FF(trnSkill);
 			return;
@@ -233,7 +233,7 @@ public class StateCharacter : MonoBehaviour {
 			PlayerPrefs.SetInt("Skill" + i, Singleton.Instance.cntSkill[i]);
 		}
 
-		isUsed--;
+		cntSkillUse--;
 		SetSkill();
 
 	}
@@ -348,12 +348,12 @@ public class StateCharacter : MonoBehaviour {
 						isImmuneDef = true;
 						// Only the first matching entry is sure to be removed; one right after a
 						// removed entry is skipped.
-						for (int num1 = 0; num1 < listBuff.Count; num1++)
+						for (int j = 0; j < listBuff.Count; j++)
 						{
-							if (listBuff[num1] == 105)
+							if (listBuff[j] == 105)
 							{
-								listBuff.RemoveAt(num1);
-								listBuffcnt.RemoveAt(num1);
+								listBuff.RemoveAt(j);
+								listBuffcnt.RemoveAt(j);
 							}
 						}
 						yield return new WaitForSeconds(0.5f);
@@ -361,12 +361,12 @@ public class StateCharacter : MonoBehaviour {
 
 					case "ImmuneAtk":
 						isImmuneAtk = true;
-						for (int num1 = 0; num1 < listBuff.Count; num1++)
+						for (int j = 0; j < listBuff.Count; j++)
 						{
-							if (listBuff[num1] == 104)
+							if (listBuff[j] == 104)
 							{
-								listBuff.RemoveAt(num1);
-								listBuffcnt.RemoveAt(num1);
+								listBuff.RemoveAt(j);
+								listBuffcnt.RemoveAt(j);
 							}
 						}
 						yield return new WaitForSeconds(0.5f);
@@ -374,12 +374,12 @@ public class StateCharacter : MonoBehaviour {
 
 					case "ImmuneHP":
 						isImmuneHp = true;
-						for (int num1 = 0; num1 < listBuff.Count; num1++)
+						for (int j = 0; j < listBuff.Count; j++)
 						{
-							if (listBuff[num1] == 106)
+							if (listBuff[j] == 106)
 							{
-								listBuff.RemoveAt(num1);
-								listBuffcnt.RemoveAt(num1);
+								listBuff.RemoveAt(j);
+								listBuffcnt.RemoveAt(j);
 							}
 						}
 						yield return new WaitForSeconds(0.5f);
@@ -427,7 +427,7 @@ public class StateCharacter : MonoBehaviour {
 						break;
 
 					case "Skill":
-						isUsed++;
+						cntSkillUse++;
 						yield return new WaitForSeconds(0.5f);
 						break;
 				}
@@ -811,28 +811,28 @@ public class StateCharacter : MonoBehaviour {
 		cntUpDef = 100;
 		cntUpPos = 100;
 		cntUpImm = 100;
-		int num1 = 0;
+		int cntHand = 0;
 
 		for (int i = 0; i < trnCards.childCount; i++)
 		{
 			if (trnCards.GetChild(i).gameObject.activeInHierarchy)
 			{
-				num1++;
+				cntHand++;
 			}
 		}
 
 		// With n cards in hand, x runs from 45(n+1) - 90n upward in steps of 90, and cards are
 		// tilted 3 degrees per step from the middle. For example with n = 3, x = -90, 0, 90.
-		int num2 = (num1 + 1) * 45;
-		int num3 = num1;
+		int offsetX = (cntHand + 1) * 45;
+		int numPos = cntHand;
 
 		for (int i = 0; i < trnCards.childCount ; i ++ )
 		{
 			if (trnCards.GetChild(i).gameObject.activeInHierarchy)
 			{
 				// 중앙 y, 중앙 z
-				trnCards.GetChild(i).localEulerAngles = new Vector3(0,0, (num3 - (num1 + 1) / 2f) * 3);
-				Tween.Position_to(trnCards.GetChild(i).gameObject, num3 * -90 + num2, Mathf.Pow(num3 - (num1 + 1) / 2.0f, 2) * -2.5f);
+				trnCards.GetChild(i).localEulerAngles = new Vector3(0,0, (numPos - (cntHand + 1) / 2f) * 3);
+				Tween.Position_to(trnCards.GetChild(i).gameObject, numPos * -90 + offsetX, Mathf.Pow(numPos - (cntHand + 1) / 2.0f, 2) * -2.5f);
 				Tween.Position_ResetnPlay(trnCards.GetChild(i).gameObject);
 
 				switch (trnCards.GetChild(i).GetComponent<StateCard>().listSkill[0].type)
@@ -852,7 +852,7 @@ public class StateCharacter : MonoBehaviour {
 						break;
 				}
 
-				num3--;
+				numPos--;
 			}
 		}
 
@@ -1096,18 +1096,18 @@ public class StateCharacter : MonoBehaviour {
         if (Singleton.Instance.currStage == -1) // Challenge
         {
 			O.FF (Singleton.Instance.mngBattle.objBattleUI);
-			int a = PlayerPrefs.GetInt("ChallengeStage");
-			int b = PlayerPrefs.GetInt("ChallengeScore");
+			int stage = PlayerPrefs.GetInt("ChallengeStage");
+			int score = PlayerPrefs.GetInt("ChallengeScore");
 			switch (Singleton.Instance.currLanguage)
 			{
 				case Singleton.Language.Korean:
-					Singleton.Instance.mngBattle.objEndChallenge.transform.GetChild(0).GetChild(0).GetComponent<UILabel>().text = "스테이지 " + a;
-					Singleton.Instance.mngBattle.objEndChallenge.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text = "점수 : " + b;
+					Singleton.Instance.mngBattle.objEndChallenge.transform.GetChild(0).GetChild(0).GetComponent<UILabel>().text = "스테이지 " + stage;
+					Singleton.Instance.mngBattle.objEndChallenge.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text = "점수 : " + score;
 					break;
 
 				case Singleton.Language.English:
-					Singleton.Instance.mngBattle.objEndChallenge.transform.GetChild(0).GetChild(0).GetComponent<UILabel>().text = "Stage " + a;
-					Singleton.Instance.mngBattle.objEndChallenge.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text = "Score : " + b;
+					Singleton.Instance.mngBattle.objEndChallenge.transform.GetChild(0).GetChild(0).GetComponent<UILabel>().text = "Stage " + stage;
+					Singleton.Instance.mngBattle.objEndChallenge.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text = "Score : " + score;
 					break;
 				case Singleton.Language.Japanese:
 					break;
@@ -1402,9 +1402,9 @@ public class StateCharacter : MonoBehaviour {
 	}
 
 	// 카드 사용제한 체크
-	public void CheckUseCard (int num)
+	public void CheckUseCard (int numCard)
 	{
-		bool num2 = false;
+		bool isFiveCounted = false;
 		for (int i = 0; i < Singleton.Instance.savEquipRelic.Count; i ++)
 		{
 			if (Singleton.Instance.savEquipRelic[i] != -1 && (string)Singleton.Instance.dbRelics[Singleton.Instance.savEquipRelic[i]]["term1"] == "usecard")
@@ -1439,15 +1439,15 @@ public class StateCharacter : MonoBehaviour {
 					case "Five":
 						// The use that finds the counter at 4 gives cost back and counts up to 5,
 						// and the counter is reset below. Only the first "Five" relic counts up in
-						// each call, because num2 guards it.
+						// each call, because isFiveCounted guards it.
 						if (cntUseCard >= 4)
 						{
 							currCost++;
 							SetCost();
 						}
-						if (!num2)
+						if (!isFiveCounted)
 						{
-							num2 = true;
+							isFiveCounted = true;
 							cntUseCard++;
 						}
 						break;
@@ -1465,7 +1465,7 @@ public class StateCharacter : MonoBehaviour {
                     case "Red":
 						// attribute / 3 gives the color group: 0 red, 1 green, 2 blue. Every fifth
 						// card of that color is played a second time.
-						if ((int)Singleton.Instance.dbCards[num]["attribute"] / 3 == 0)
+						if ((int)Singleton.Instance.dbCards[numCard]["attribute"] / 3 == 0)
 						{
 							if (cntUseRCard >= 4)
 							{
@@ -1483,7 +1483,7 @@ public class StateCharacter : MonoBehaviour {
 
                     //초록 : 5번째마다 한번 더 사용
                     case "Green":
-						if ((int)Singleton.Instance.dbCards[num]["attribute"] / 3 == 1)
+						if ((int)Singleton.Instance.dbCards[numCard]["attribute"] / 3 == 1)
 						{
 							
 
@@ -1502,7 +1502,7 @@ public class StateCharacter : MonoBehaviour {
 
                     //파랑 : 5번째마다 한번 더 사용
                     case "Blue":
-						if ((int)Singleton.Instance.dbCards[num]["attribute"] / 3 == 2)
+						if ((int)Singleton.Instance.dbCards[numCard]["attribute"] / 3 == 2)
 						{
 							
 
