@@ -158,8 +158,8 @@ public class BattleManager : MonoBehaviour
         }
         else
         {
-            int nn = 3;
-            int ne = 2;
+            int cntNormal = 3;
+            int cntElite = 2;
             // Relic 25 adds one elite entry per act to the pool, and relic 26 removes one. With
             // all columns present, 3 normal and 2 elite copies per act give 9 normal entries
             // against 6 elite, so these relics shift the odds of drawing an elite.
@@ -167,19 +167,19 @@ public class BattleManager : MonoBehaviour
             {
                 switch (Singleton.Instance.savEquipRelic[i])
                 {
-                    case 25: ne++; break;
-                    case 26: ne--; break;
+                    case 25: cntElite++; break;
+                    case 26: cntElite--; break;
                 }
             }
             for (int act = 1; act < 4; act++)
             {
-                for (int i = 0; i < nn; i++)
+                for (int i = 0; i < cntNormal; i++)
                 {
                     int row = UnityEngine.Random.Range(36, 39);
                     if ((int)Singleton.Instance.dbStage[row]["normal_" + act] != -1)
                         listStage.Add((int)Singleton.Instance.dbStage[row]["normal_" + act]);
                 }
-                for (int i = 0; i < ne; i++)
+                for (int i = 0; i < cntElite; i++)
                 {
                     int row = UnityEngine.Random.Range(36, 39);
                     if ((int)Singleton.Instance.dbStage[row]["elite_" + act]
@@ -296,26 +296,26 @@ public class BattleManager : MonoBehaviour
 
         }
 
-        int nn = 3;
-        int ne = 2;
+        int cntNormal = 3;
+        int cntElite = 2;
         for (int i = 0; i < Singleton.Instance.savEquipRelic.Count; i++)
         {
             switch (Singleton.Instance.savEquipRelic[i])
             {
-                case 25: ne++; break;
-                case 26: ne--; break;
+                case 25: cntElite++; break;
+                case 26: cntElite--; break;
             }
         }
         // Columns holding -1 add nothing. The pool can only be empty if every normal_ and elite_
         // column of the stage is -1, and then the index below would fail.
         for (int i = 1; i < 4; i++)
         {
-            for (int j = 0; j < nn; j++)
+            for (int j = 0; j < cntNormal; j++)
             {
                 if ((int)Singleton.Instance.dbStage[numStage]["normal_" + i] != -1)
                     listStage.Add((int)Singleton.Instance.dbStage[numStage]["normal_" + i]);
             }
-            for (int j = 0; j < ne; j++)
+            for (int j = 0; j < cntElite; j++)
             {
                 if ((int)Singleton.Instance.dbStage[numStage]["elite_" + i] != -1)
                     listStage.Add((int)Singleton.Instance.dbStage[numStage]["elite_" + i]);
@@ -796,15 +796,15 @@ public class BattleManager : MonoBehaviour
 
     public void CheckMonster()
     {
-        int isLive = 0;
+        int cntLive = 0;
         for (int i = 0; i < trnMonsters.childCount; i++)
         {
             if (trnMonsters.GetChild(i).gameObject.activeInHierarchy)
-                isLive++;
+                cntLive++;
         }
-        Debug.Log(isLive);
+        Debug.Log(cntLive);
 
-        if (isLive == 0)
+        if (cntLive == 0)
             StartCoroutine("WaitDeadCheck");
     }
 

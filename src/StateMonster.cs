@@ -634,9 +634,9 @@ public class StateMonster : MonoBehaviour
     {
         // The pattern is copied here because EndTurn picks the next pattern before this routine
         // ends.
-        int num = nowPattern;
+        int pattern = nowPattern;
 
-        switch (num)
+        switch (pattern)
         {
             case 0:
                 GetComponent<TweenPosition2>().PlayForward();
