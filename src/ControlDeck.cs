@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class ControlDeck : MonoBehaviour {
 	public static bool isOnSlot;
-	bool isOnCursor;
 	int numCard;
 
 	/// <summary>
@@ -89,73 +88,73 @@ public class ControlDeck : MonoBehaviour {
 		// at 1, so button 3 on page 2 reads _page[11].
 		numCard = DeckManager._page[(DeckManager.numPage-1)*8+numCard];
 		Singleton.Instance.mngDeck.objCursor.transform.position = transform.position;
-		Transform _child = Singleton.Instance.mngDeck.objCursor.transform.GetChild(0);
-		Transform child = Singleton.Instance.mngDeck.objCursor.transform.GetChild(1);
+		Transform trnCardFace = Singleton.Instance.mngDeck.objCursor.transform.GetChild(0);
+		Transform trnRowFace = Singleton.Instance.mngDeck.objCursor.transform.GetChild(1);
 		
 		//카드 틀 설정.
-		_child.GetChild(0).GetComponent<UI2DSprite>().sprite2D = Singleton.Instance.imgCardBorders[Singleton.Instance.dbCards[numCard]["attribute"] + numCard/51];
+		trnCardFace.GetChild(0).GetComponent<UI2DSprite>().sprite2D = Singleton.Instance.imgCardBorders[Singleton.Instance.dbCards[numCard]["attribute"] + numCard/51];
 
 		//카드 이미지 설정.
-		_child.GetChild(1).GetComponent<UI2DSprite>().sprite2D = Singleton.Instance.imgCardIcons[numCard%51];
+		trnCardFace.GetChild(1).GetComponent<UI2DSprite>().sprite2D = Singleton.Instance.imgCardIcons[numCard%51];
 
 		//카드 이름 설정.
-		_child.GetChild(2).GetComponent<UILabel>().text = transform.GetChild(1).GetComponent<UILabel>().text;
+		trnCardFace.GetChild(2).GetComponent<UILabel>().text = transform.GetChild(1).GetComponent<UILabel>().text;
 
 		//카드 코스트 설정.
 		if(Singleton.Instance.dbCards[numCard]["cost"] == -1){
 			// Cost -1 is shown as "?" and cost -2 as "X". The small face below uses the same rule.
-			_child.GetChild(3).GetComponent<UILabel>().text = "?";
+			trnCardFace.GetChild(3).GetComponent<UILabel>().text = "?";
 		}
 		else if(Singleton.Instance.dbCards[numCard]["cost"] == -2){
-			_child.GetChild(3).GetComponent<UILabel>().text = "X";
+			trnCardFace.GetChild(3).GetComponent<UILabel>().text = "X";
 		}
 		else{
-			_child.GetChild(3).GetComponent<UILabel>().text = Singleton.Instance.dbCards[numCard]["cost"].ToString();
+			trnCardFace.GetChild(3).GetComponent<UILabel>().text = Singleton.Instance.dbCards[numCard]["cost"].ToString();
 		}
 
 		//카드 설명 설정.
-		_child.GetChild(4).GetComponent<UILabel>().text = transform.GetChild(3).GetComponent<UILabel>().text;
+		trnCardFace.GetChild(4).GetComponent<UILabel>().text = transform.GetChild(3).GetComponent<UILabel>().text;
 
 		//텍스트 테두리 설정.
-		_child.GetChild(2).GetComponent<UILabel>().effectColor = Singleton.Instance.cardColor[Singleton.Instance.dbCards[numCard]["attribute"]/3];
-		_child.GetChild(3).GetComponent<UILabel>().effectColor = Singleton.Instance.cardColor[Singleton.Instance.dbCards[numCard]["attribute"]/3];
-		_child.GetChild(4).GetComponent<UILabel>().effectColor = Singleton.Instance.cardColor[Singleton.Instance.dbCards[numCard]["attribute"]/3];
+		trnCardFace.GetChild(2).GetComponent<UILabel>().effectColor = Singleton.Instance.cardColor[Singleton.Instance.dbCards[numCard]["attribute"]/3];
+		trnCardFace.GetChild(3).GetComponent<UILabel>().effectColor = Singleton.Instance.cardColor[Singleton.Instance.dbCards[numCard]["attribute"]/3];
+		trnCardFace.GetChild(4).GetComponent<UILabel>().effectColor = Singleton.Instance.cardColor[Singleton.Instance.dbCards[numCard]["attribute"]/3];
 
 		//카드 틀 설정.
-		child.GetChild(0).GetComponent<UI2DSprite>().sprite2D = Singleton.Instance.imgCardBorders[9+(int)Singleton.Instance.dbCards[numCard]["attribute"]/3];
+		trnRowFace.GetChild(0).GetComponent<UI2DSprite>().sprite2D = Singleton.Instance.imgCardBorders[9+(int)Singleton.Instance.dbCards[numCard]["attribute"]/3];
 
 		//카드 이미지 설정.
-		child.GetChild(1).GetComponent<UI2DSprite>().sprite2D = Singleton.Instance.imgCardIcons[numCard%51];
+		trnRowFace.GetChild(1).GetComponent<UI2DSprite>().sprite2D = Singleton.Instance.imgCardIcons[numCard%51];
 
 		//카드 코스트 설정.
 		if(Singleton.Instance.dbCards[numCard]["cost"] == -1){
-			child.GetChild(2).GetComponent<UILabel>().text = "?";
+			trnRowFace.GetChild(2).GetComponent<UILabel>().text = "?";
 		}
 		else if(Singleton.Instance.dbCards[numCard]["cost"] == -2){
-			child.GetChild(2).GetComponent<UILabel>().text = "X";
+			trnRowFace.GetChild(2).GetComponent<UILabel>().text = "X";
 		}
 		else{
-			child.GetChild(2).GetComponent<UILabel>().text = Singleton.Instance.dbCards[numCard]["cost"].ToString();
+			trnRowFace.GetChild(2).GetComponent<UILabel>().text = Singleton.Instance.dbCards[numCard]["cost"].ToString();
 		}
 
 		//카드 이름 설정.
-		child.GetChild(3).GetComponent<UILabel>().text = Singleton.Instance.dbCards[numCard][SetLanguage.nameLanguage];
+		trnRowFace.GetChild(3).GetComponent<UILabel>().text = Singleton.Instance.dbCards[numCard][SetLanguage.nameLanguage];
 		
 		//텍스트 테두리 설정.
-		child.GetChild(2).GetComponent<UILabel>().effectColor = Singleton.Instance.cardColor[Singleton.Instance.dbCards[numCard]["attribute"]/3];
-		child.GetChild(3).GetComponent<UILabel>().effectColor = Singleton.Instance.cardColor[Singleton.Instance.dbCards[numCard]["attribute"]/3];
+		trnRowFace.GetChild(2).GetComponent<UILabel>().effectColor = Singleton.Instance.cardColor[Singleton.Instance.dbCards[numCard]["attribute"]/3];
+		trnRowFace.GetChild(3).GetComponent<UILabel>().effectColor = Singleton.Instance.cardColor[Singleton.Instance.dbCards[numCard]["attribute"]/3];
 
 		//카드 타입 세트.
 
-		O.FF(child.GetChild(4).GetChild(0));
-		O.FF(child.GetChild(4).GetChild(1));
+		O.FF(trnRowFace.GetChild(4).GetChild(0));
+		O.FF(trnRowFace.GetChild(4).GetChild(1));
 
 		// Index divided by 51 gives the rarity block 0 to 2; block 0 shows neither marker.
 		if(numCard/51 == 1){
-			O.N(child.GetChild(4).GetChild(0));
+			O.N(trnRowFace.GetChild(4).GetChild(0));
 		}
 		if(numCard/51 == 2){
-			O.N(child.GetChild(4).GetChild(1));
+			O.N(trnRowFace.GetChild(4).GetChild(1));
 		}
 
 		// The cursor appears only while at least one copy is owned, so cards with none can't be

@@ -138,11 +138,9 @@ public class DeckManager : MonoBehaviour
 	{
 		_page = new List<int> ();
 
-		int count = 0;
 		for (int i = 0; i < Singleton.Instance.savCards.Count; i++) {
 			if (Singleton.Instance.savCards [i]) {
 				_page.Add (i);
-				count++;
 			}
 		}
 
@@ -303,10 +301,10 @@ public class DeckManager : MonoBehaviour
 
 		_distinctDeck.Sort ();
 		for (int i = 0; i < _distinctDeck.Count; i++) {
-			int num = 0;
+			int cntCard = 0;
 			for (int j = 0; j < currDeck.Count; j++) {
 				if (currDeck [j] == _distinctDeck [i])
-					num++;
+					cntCard++;
 			}
 
 			int cardNum = _distinctDeck [i];
@@ -322,7 +320,7 @@ public class DeckManager : MonoBehaviour
 			} else {
 				trnDeckList.GetChild (i).GetChild (0).GetChild (2).GetComponent<UILabel> ().text = ((int)Singleton.Instance.dbCards [cardNum] ["cost"]).ToString ();
 			}
-			trnDeckList.GetChild (i).GetChild (0).GetChild (3).GetComponent<UILabel> ().text = "x" + num;
+			trnDeckList.GetChild (i).GetChild (0).GetChild (3).GetComponent<UILabel> ().text = "x" + cntCard;
 			trnDeckList.GetChild (i).GetChild (0).GetChild (4).GetComponent<UI2DSprite> ().sprite2D = Singleton.Instance.imgCardIcons [(cardNum) % 51];
 
 			trnDeckList.GetChild (i).GetChild (0).GetChild (2).GetComponent<UILabel> ().effectColor = Singleton.Instance.cardColor [(int)Singleton.Instance.dbCards [cardNum] ["attribute"] / 3];
