@@ -241,7 +241,7 @@ public class CreateManager : MonoBehaviour {
 
 	public IEnumerator CreateCard(){
 		//카드 코드로 리스트 Get.
-		int count = 0;
+		int attribute = 0;
 		int _concept = 0;
 		// After the adjustments below, a 0-9 roll under _max gives block 0, under _bound block 1,
 		// otherwise block 2. With no item 0 and no upgraded items this is 80% / 20% / 0%.
@@ -271,8 +271,7 @@ public class CreateManager : MonoBehaviour {
 
 
 		// Main item 1, 2 or 3 selects cards with attribute 0, 3 or 6.
-		count = (_numSlot[1] - 1) * 3;
-		int _index = (_numSlot[1] - 1) * 5;
+		attribute = (_numSlot[1] - 1) * 3;
 
 		
 		// Equal second and third items pick concept 3, 1 or 2 for items 1, 2 or 3. If only the
@@ -282,25 +281,20 @@ public class CreateManager : MonoBehaviour {
 			switch(_numSlot[2]){
 			case 1:
 				_concept = 3;
-				_index += 4;
 				break;
 			case 2:
 				_concept = 1;
-				_index += 2;
 				break;
 			case 3:
 				_concept = 2;
-				_index += 3;
 				break;
 			}
 		}
 		else{
-			_index += 1;
 			if(_numSlot[1] == _numSlot[2] || _numSlot[1] == _numSlot[3] || _numSlot[2] == _numSlot[3]){
 				
 			}
 			else{
-				_index -= 1;
 				_concept = -1;
 			}
 		}
@@ -324,7 +318,7 @@ Debug.Log(_rare + "b:" + _bound + "c:" + _max);
 
 		// Each rarity block spans 51 consecutive card indices.
 		for(int i=_rare; i<_rare+51; i++){
-			if(Singleton.Instance.dbCards[i]["attribute"] != count){
+			if(Singleton.Instance.dbCards[i]["attribute"] != attribute){
 				continue;
 			}
 			if(_concept == -1){
@@ -336,14 +330,14 @@ Debug.Log(_rare + "b:" + _bound + "c:" + _max);
 		}
 
 		//해금리스트에 추가함.
-		int _num = _list[Random.Range(0, _list.Count)];
-		Singleton.Instance.savCards[_num] = true;
-		Singleton.Instance.savCountCards[_num]++;
+		int numCard = _list[Random.Range(0, _list.Count)];
+		Singleton.Instance.savCards[numCard] = true;
+		Singleton.Instance.savCountCards[numCard]++;
 		// The key is "Qday3", counting creations.
 		PlayerPrefs.SetInt("Qday"+3, PlayerPrefs.GetInt("Qday"+3) + 1);
 
 		//세트.
-		SetView(_num);
+		SetView(numCard);
 
 		Singleton.Instance.SetState();
 
