@@ -88,7 +88,7 @@ public class QuestManager : MonoBehaviour
 		for (int i = 0; i < this.trnNormal.childCount; i++)
 		{
 			this.trnNormal.GetChild(i).GetChild(0).GetComponent<UILabel>().text = PlayerPrefs.GetInt("Qnormal" + i) + "/ " + 10;
-			this.trnNormal.GetChild(i).GetChild(1).GetComponent<UI2DSprite>().fillAmount = (float)PlayerPrefs.GetInt("Qnormal" + i) / 10f;
+			this.trnNormal.GetChild(i).GetChild(1).GetComponent<UI2DSprite>().fillAmount = PlayerPrefs.GetInt("Qnormal" + i) / 10f;
 			O.FF(this.trnNormal.GetChild(i).GetChild(2));
 			if (PlayerPrefs.GetInt("Qnormal" + i) >= 10)
 			{
@@ -103,7 +103,7 @@ public class QuestManager : MonoBehaviour
 				if (j == 1)
 				{
 					this.trnDay.GetChild(j).GetChild(0).GetComponent<UILabel>().text = PlayerPrefs.GetInt("Qday" + j) + "/ " + 3;
-					this.trnDay.GetChild(j).GetChild(1).GetComponent<UI2DSprite>().fillAmount = (float)PlayerPrefs.GetInt("Qday" + j) / 3f;
+					this.trnDay.GetChild(j).GetChild(1).GetComponent<UI2DSprite>().fillAmount = PlayerPrefs.GetInt("Qday" + j) / 3f;
 					O.FF(this.trnDay.GetChild(j).GetChild(2));
 					if (PlayerPrefs.GetInt("Qday" + j) >= 3 && PlayerPrefs.GetInt("Qday2" + j) == 0)
 					{
@@ -124,7 +124,7 @@ public class QuestManager : MonoBehaviour
 						}
 					}
 					this.trnDay.GetChild(j).GetChild(0).GetComponent<UILabel>().text = PlayerPrefs.GetInt("Qday" + j) + "/ " + 5;
-					this.trnDay.GetChild(j).GetChild(1).GetComponent<UI2DSprite>().fillAmount = (float)PlayerPrefs.GetInt("Qday" + j) / 5f;
+					this.trnDay.GetChild(j).GetChild(1).GetComponent<UI2DSprite>().fillAmount = PlayerPrefs.GetInt("Qday" + j) / 5f;
 					O.FF(this.trnDay.GetChild(j).GetChild(2));
 					if (PlayerPrefs.GetInt("Qday" + j) >= 5 && PlayerPrefs.GetInt("Qday2" + j) == 0)
 					{
@@ -135,7 +135,7 @@ public class QuestManager : MonoBehaviour
 			else
 			{
 				this.trnDay.GetChild(j).GetChild(0).GetComponent<UILabel>().text = PlayerPrefs.GetInt("Qday" + j) + "/ " + 1;
-				this.trnDay.GetChild(j).GetChild(1).GetComponent<UI2DSprite>().fillAmount = (float)PlayerPrefs.GetInt("Qday" + j) / 1f;
+				this.trnDay.GetChild(j).GetChild(1).GetComponent<UI2DSprite>().fillAmount = PlayerPrefs.GetInt("Qday" + j) / 1f;
 				O.FF(this.trnDay.GetChild(j).GetChild(2));
 				if (PlayerPrefs.GetInt("Qday" + j) >= 1 && PlayerPrefs.GetInt("Qday2" + j) == 0)
 				{
@@ -144,87 +144,77 @@ public class QuestManager : MonoBehaviour
 			}
 		}
 		// Counts the true entries in savCards for unique row 7.
-		int num = 0;
-		for (int k = 0; k < Singleton.Instance.savCards.Count; k++)
+		int cntOwnedCards = 0;
+		for (int i = 0; i < Singleton.Instance.savCards.Count; i++)
 		{
-			if (Singleton.Instance.savCards[k])
+			if (Singleton.Instance.savCards[i])
 			{
-				num++;
+				cntOwnedCards++;
 			}
 		}
-		for (int l = 0; l < this.trnUnique.childCount; l++)
+		for (int i = 0; i < this.trnUnique.childCount; i++)
 		{
-			if (l == 0)
+			if (i == 0)
 			{
-				this.trnUnique.GetChild(l).GetChild(0).GetComponent<UILabel>().text = PlayerPrefs.GetInt("Qunique" + l) + "/ " + 10;
-				this.trnUnique.GetChild(l).GetChild(1).GetComponent<UI2DSprite>().fillAmount = (float)PlayerPrefs.GetInt("Qunique" + l) / 10f;
-				O.FF(this.trnUnique.GetChild(l).GetChild(2));
-				if (PlayerPrefs.GetInt("Qunique" + l) >= 10)
+				this.trnUnique.GetChild(i).GetChild(0).GetComponent<UILabel>().text = PlayerPrefs.GetInt("Qunique" + i) + "/ " + 10;
+				this.trnUnique.GetChild(i).GetChild(1).GetComponent<UI2DSprite>().fillAmount = PlayerPrefs.GetInt("Qunique" + i) / 10f;
+				O.FF(this.trnUnique.GetChild(i).GetChild(2));
+				if (PlayerPrefs.GetInt("Qunique" + i) >= 10)
 				{
-					O.N(this.trnUnique.GetChild(l).GetChild(2));
+					O.N(this.trnUnique.GetChild(i).GetChild(2));
 				}
 			}
-			else if (l == 1 || l == 2 || l == 3)
+			else if (i == 1 || i == 2 || i == 3)
 			{
-				this.trnUnique.GetChild(l).GetChild(0).GetComponent<UILabel>().text = PlayerPrefs.GetInt("Qunique" + l) + "/ " + 1;
-				this.trnUnique.GetChild(l).GetChild(1).GetComponent<UI2DSprite>().fillAmount = (float)PlayerPrefs.GetInt("Qunique" + l) / 1f;
-				O.FF(this.trnUnique.GetChild(l).GetChild(2));
-				if (PlayerPrefs.GetInt("Qunique" + l) >= 1)
+				this.trnUnique.GetChild(i).GetChild(0).GetComponent<UILabel>().text = PlayerPrefs.GetInt("Qunique" + i) + "/ " + 1;
+				this.trnUnique.GetChild(i).GetChild(1).GetComponent<UI2DSprite>().fillAmount = PlayerPrefs.GetInt("Qunique" + i) / 1f;
+				O.FF(this.trnUnique.GetChild(i).GetChild(2));
+				if (PlayerPrefs.GetInt("Qunique" + i) >= 1)
 				{
-					O.N(this.trnUnique.GetChild(l).GetChild(2));
+					O.N(this.trnUnique.GetChild(i).GetChild(2));
 				}
 			}
-			else if (l == 4)
+			else if (i == 4)
 			{
 				// Rows 4 and 7 measure live counts against a target in "Qunique2", which defaults
 				// to 10 and rises by 10 with each claim. Example: 12 relics against a target of 10
 				// shows the marker, and after the claim the target becomes 20.
-				this.trnUnique.GetChild(l).GetChild(0).GetComponent<UILabel>().text = string.Concat(new object[]
+				this.trnUnique.GetChild(i).GetChild(0).GetComponent<UILabel>().text = Singleton.Instance.savRelics.Count + " / " + PlayerPrefs.GetInt("Qunique2" + i, 10);
+				this.trnUnique.GetChild(i).GetChild(1).GetComponent<UI2DSprite>().fillAmount = (float)Singleton.Instance.savRelics.Count / PlayerPrefs.GetInt("Qunique2" + i, 10);
+				O.FF(this.trnUnique.GetChild(i).GetChild(2));
+				if (Singleton.Instance.savRelics.Count >= PlayerPrefs.GetInt("Qunique2" + i, 10))
 				{
-					Singleton.Instance.savRelics.Count,
-					" / ",
-					PlayerPrefs.GetInt("Qunique2" + l, 10)
-				});
-				this.trnUnique.GetChild(l).GetChild(1).GetComponent<UI2DSprite>().fillAmount = (float)Singleton.Instance.savRelics.Count / (float)PlayerPrefs.GetInt("Qunique2" + l, 10);
-				O.FF(this.trnUnique.GetChild(l).GetChild(2));
-				if (Singleton.Instance.savRelics.Count >= PlayerPrefs.GetInt("Qunique2" + l, 10))
-				{
-					O.N(this.trnUnique.GetChild(l).GetChild(2));
+					O.N(this.trnUnique.GetChild(i).GetChild(2));
 				}
 			}
-			else if (l == 5)
+			else if (i == 5)
 			{
-				this.trnUnique.GetChild(l).GetChild(0).GetComponent<UILabel>().text = PlayerPrefs.GetInt("Qunique" + l) + "/ " + 3;
-				this.trnUnique.GetChild(l).GetChild(1).GetComponent<UI2DSprite>().fillAmount = (float)PlayerPrefs.GetInt("Qunique" + l) / 3f;
-				O.FF(this.trnUnique.GetChild(l).GetChild(2));
-				if (PlayerPrefs.GetInt("Qunique" + l) >= 3)
+				this.trnUnique.GetChild(i).GetChild(0).GetComponent<UILabel>().text = PlayerPrefs.GetInt("Qunique" + i) + "/ " + 3;
+				this.trnUnique.GetChild(i).GetChild(1).GetComponent<UI2DSprite>().fillAmount = PlayerPrefs.GetInt("Qunique" + i) / 3f;
+				O.FF(this.trnUnique.GetChild(i).GetChild(2));
+				if (PlayerPrefs.GetInt("Qunique" + i) >= 3)
 				{
-					O.N(this.trnUnique.GetChild(l).GetChild(2));
+					O.N(this.trnUnique.GetChild(i).GetChild(2));
 				}
 			}
-			else if (l == 6)
+			else if (i == 6)
 			{
-				this.trnUnique.GetChild(l).GetChild(0).GetComponent<UILabel>().text = PlayerPrefs.GetInt("Qunique" + l) + "/ " + 7;
-				this.trnUnique.GetChild(l).GetChild(1).GetComponent<UI2DSprite>().fillAmount = (float)PlayerPrefs.GetInt("Qunique" + l) / 7f;
-				O.FF(this.trnUnique.GetChild(l).GetChild(2));
-				if (PlayerPrefs.GetInt("Qunique" + l) >= 7)
+				this.trnUnique.GetChild(i).GetChild(0).GetComponent<UILabel>().text = PlayerPrefs.GetInt("Qunique" + i) + "/ " + 7;
+				this.trnUnique.GetChild(i).GetChild(1).GetComponent<UI2DSprite>().fillAmount = PlayerPrefs.GetInt("Qunique" + i) / 7f;
+				O.FF(this.trnUnique.GetChild(i).GetChild(2));
+				if (PlayerPrefs.GetInt("Qunique" + i) >= 7)
 				{
-					O.N(this.trnUnique.GetChild(l).GetChild(2));
+					O.N(this.trnUnique.GetChild(i).GetChild(2));
 				}
 			}
-			else if (l == 7)
+			else if (i == 7)
 			{
-				this.trnUnique.GetChild(l).GetChild(0).GetComponent<UILabel>().text = string.Concat(new object[]
+				this.trnUnique.GetChild(i).GetChild(0).GetComponent<UILabel>().text = cntOwnedCards + " / " + PlayerPrefs.GetInt("Qunique2" + i, 10);
+				this.trnUnique.GetChild(i).GetChild(1).GetComponent<UI2DSprite>().fillAmount = (float)cntOwnedCards / PlayerPrefs.GetInt("Qunique2" + i, 10);
+				O.FF(this.trnUnique.GetChild(i).GetChild(2));
+				if (cntOwnedCards >= PlayerPrefs.GetInt("Qunique2" + i, 10))
 				{
-					num,
-					" / ",
-					PlayerPrefs.GetInt("Qunique2" + l, 10)
-				});
-				this.trnUnique.GetChild(l).GetChild(1).GetComponent<UI2DSprite>().fillAmount = (float)num / (float)PlayerPrefs.GetInt("Qunique2" + l, 10);
-				O.FF(this.trnUnique.GetChild(l).GetChild(2));
-				if (num >= PlayerPrefs.GetInt("Qunique2" + l, 10))
-				{
-					O.N(this.trnUnique.GetChild(l).GetChild(2));
+					O.N(this.trnUnique.GetChild(i).GetChild(2));
 				}
 			}
 		}
