@@ -19,7 +19,7 @@ public class TokenManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        cntToken = PlayerPrefs.GetInt("Token", 10);
+        cntToken = PlayerPrefs.GetInt("Token", maxToken);
         if (cntToken > maxToken)
         {
             cntToken = maxToken;
@@ -58,7 +58,7 @@ public class TokenManager : MonoBehaviour
         {
             // Gems drop by the same price shown in OnWindow before the count is set to full.
             Singleton.Instance.cntJem -= ((maxToken - cntToken) * 5);
-            cntToken = 10;
+            cntToken = maxToken;
             Singleton.Instance.SetState();
 
             SetToken();
@@ -159,7 +159,7 @@ public class TokenManager : MonoBehaviour
     }
 
     bool bPaused = false;
-    private DateTime homebutton;
+    private DateTime timePause;
     private TimeSpan timeLate;
 
 
@@ -172,14 +172,14 @@ public class TokenManager : MonoBehaviour
             Singleton.Instance.SaveData();
             StopCoroutine("CheckTime");
             // Pause time is kept so the gap until resume can be added to the saved offline time.
-            homebutton = DateTime.Now;
+            timePause = DateTime.Now;
         }
         else
         {
             if (bPaused)
             {
                 bPaused = false;
-                timeLate = DateTime.Now - homebutton;
+                timeLate = DateTime.Now - timePause;
 
                 cntToken = PlayerPrefs.GetInt("Token");
 

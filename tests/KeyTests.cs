@@ -70,7 +70,7 @@ public class KeyTests
         TokenManager token = UnityEngine.Object.FindObjectOfType<TokenManager>();
         Play.Do("pause");
         PlayerPrefs.SetString("LastTime", DateTime.Now.AddSeconds(-150).ToString());
-        typeof(TokenManager).GetField("homebutton", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(token, DateTime.Now.AddSeconds(-150));
+        typeof(TokenManager).GetField("timePause", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(token, DateTime.Now.AddSeconds(-150));
         Play.Do("resume");
         Assert.Equal(7, TokenManager.cntToken);
 
