@@ -332,101 +332,101 @@ public class ShopManager : MonoBehaviour
             Singleton.Instance.savShopRelic[i] = -2;
         }
 
-        List<int> check=new List<int>();
+        List<int> listUnowned=new List<int>();
         for (int i = 0; i < Singleton.Instance.dbRelics.Count; i++)
         {
-			check.Add(i);
+			listUnowned.Add(i);
         }
         for (int i = 0; i < Singleton.Instance.savRelics.Count; i++)
         {
 			// Remove drops only the first match, so owned relics listed twice cost nothing extra,
 			// and indices outside dbRelics are ignored.
-			check.Remove(Singleton.Instance.savRelics[i]);
+			listUnowned.Remove(Singleton.Instance.savRelics[i]);
         }
 
-        int num=0;
+        int index=0;
         int rand;
-        List<int> temp = new List<int>();
+        List<int> listOffer = new List<int>();
 
-        // Shuffles the unowned indices into temp, so the grade pass below meets them in random
-        // order.
-        while (check.Count > 0)
+        // Shuffles the unowned indices into listOffer, so the grade pass below meets them in
+        // random order.
+        while (listUnowned.Count > 0)
         {
-            rand = UnityEngine.Random.Range(0, check.Count);
-            temp.Add(check[rand]);
-            check.RemoveAt(rand);
+            rand = UnityEngine.Random.Range(0, listUnowned.Count);
+            listOffer.Add(listUnowned[rand]);
+            listUnowned.RemoveAt(rand);
         }
-        // Runs at most as many rounds as temp currently holds, which shrinks as entries are
+        // Runs at most as many rounds as listOffer currently holds, which shrinks as entries are
         // removed, so the loop always ends.
-        int upperBreanker=0;
-        while (upperBreanker<temp.Count)
+        int cntRound=0;
+        while (cntRound<listOffer.Count)
         {
 			// Stops culling once three or fewer remain, so at least three real relics survive
 			// whenever three exist.
-			if (temp.Count <= 3)
+			if (listOffer.Count <= 3)
                 break;
             // Keeps an entry when rand is at or below its grade's bound: grade 1 keeps about 31 in
             // 1000, grade 5 about 301 in 1000. Higher grades survive more often; other grades are
             // never removed.
             rand = UnityEngine.Random.Range(0, 1000);
-            switch ((int)Singleton.Instance.dbRelics[temp[num]]["Grade"])
+            switch ((int)Singleton.Instance.dbRelics[listOffer[index]]["Grade"])
             {
                 case 1:
                     if (rand > 30)
                     {
-                        temp.RemoveAt(num);
+                        listOffer.RemoveAt(index);
                     }
                     break;
                 case 2:
                     if (rand > 75)
                     {
-                        temp.RemoveAt(num);
+                        listOffer.RemoveAt(index);
                     }
                     break;
                 case 3:
                     if (rand > 100)
                     {
-                        temp.RemoveAt(num);
+                        listOffer.RemoveAt(index);
                     }
                     break;
                 case 4:
                     if (rand > 175)
                     {
-                        temp.RemoveAt(num);
+                        listOffer.RemoveAt(index);
                     }
                     break;
                 case 5:
                     if (rand > 300)
                     {
-                        temp.RemoveAt(num);
+                        listOffer.RemoveAt(index);
                     }
                     break;
             }
-            // After a removal num still advances, so the entry that shifted into that index is
+            // After a removal index still advances, so the entry that shifted into that index is
             // skipped this round.
-            num++;
-            upperBreanker++;
+            index++;
+            cntRound++;
 
-            // Wraps num to the front so culling keeps cycling through the survivors.
-            if (num >= temp.Count)
-                num = 0;
+            // Wraps index to the front so culling keeps cycling through the survivors.
+            if (index >= listOffer.Count)
+                index = 0;
         }
 
         // Pads to exactly three entries; with zero unowned relics all three become -10.
         for (int i = 0; i < 3; i++)
         {
-			if (temp.Count < 3)
-                temp.Add(-10);
+			if (listOffer.Count < 3)
+                listOffer.Add(-10);
         }
 
         // Copies the first savShopRelic.Count entries, so savShopRelic must hold no more than
-        // three slots or temp may be indexed past its end when few relics remain.
+        // three slots or listOffer may be indexed past its end when few relics remain.
         for (int i = 0; i < Singleton.Instance.savShopRelic.Count; i++)
         {
-			Singleton.Instance.savShopRelic[i] = temp[i];
+			Singleton.Instance.savShopRelic[i] = listOffer[i];
             // Mirrors each offer under "ShopRelic" plus its slot index so pending offers persist
             // between sessions.
-            PlayerPrefs.SetInt("ShopRelic" + i, temp[i]);
+            PlayerPrefs.SetInt("ShopRelic" + i, listOffer[i]);
         }
     }
 
