@@ -174,9 +174,9 @@ public class AngelManager : MonoBehaviour
                 Debug.Log("==LoadAngelsInfoLoadAngelsInfo0:" + trnAngelSlot);
                 GameObject.Find("Angel (1)/0/Label (2)").GetComponent<UILabel>().text = string.Empty;
             }
-            catch(System.Exception qq)
+            catch(System.Exception e)
             {
-                Debug.Log("==LoadAngelsInfoLoadAngelsInfo0eee:" + qq);
+                Debug.Log("==LoadAngelsInfoLoadAngelsInfo0eee:" + e);
             }
 
             O.N(trnAngelSlot.GetChild(i));
@@ -248,9 +248,9 @@ public class AngelManager : MonoBehaviour
                         Debug.Log("==LoadRelicsLoadRelicstry1:");
                         Debug.Log(trnRelicSlot.GetChild(i).GetChild(0).GetChild(0).ToString());
                     }
-                    catch (System.Exception qq)
+                    catch (System.Exception e)
                     {
-                        Debug.Log("==LoadRelicsLoadRelicseee1:" + qq);
+                        Debug.Log("==LoadRelicsLoadRelicseee1:" + e);
                     }
 
                     try
@@ -260,9 +260,9 @@ public class AngelManager : MonoBehaviour
 
                         trnRelicSlot.GetChild(i).GetChild(0).GetChild(0).GetComponent<UILabel>().text = "已装备";
                     }
-                    catch (System.Exception qq)
+                    catch (System.Exception e)
                     {
-                        Debug.Log("==LoadRelicsLoadRelicseee2:" + qq);
+                        Debug.Log("==LoadRelicsLoadRelicseee2:" + e);
                     }
                     O.N(trnRelicSlot.GetChild(i).GetChild(0).GetChild(0));
                 }

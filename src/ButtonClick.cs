@@ -222,19 +222,19 @@ public class ButtonClick : MonoBehaviour
 	/// </summary>
 	public void process()
 	{
-		foreach (Data list in GameObject)
+		foreach (Data data in GameObject)
 		{
-			if (list.target != null)
+			if (data.target != null)
 			{
-				if (list.onoff)
+				if (data.onoff)
 				{
 					// The toggle reads activeInHierarchy, so a target hidden by an inactive parent
 					// is treated as off and gets activated.
-					NGUITools.SetActive(list.target, !list.target.activeInHierarchy);
+					NGUITools.SetActive(data.target, !data.target.activeInHierarchy);
 				}
 				else
 				{
-					NGUITools.SetActive(list.target, list.state);
+					NGUITools.SetActive(data.target, data.state);
 				}
 			}
 

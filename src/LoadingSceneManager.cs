@@ -32,9 +32,9 @@ public class LoadingSceneManager : MonoBehaviour
             {
                 var progress = async.progress * 100;
 
-                int integer = Mathf.RoundToInt(progress);
+                int percent = Mathf.RoundToInt(progress);
 
-                textScript.text = integer.ToString();
+                textScript.text = percent.ToString();
 
                 bar.fillAmount = async.progress;
 
@@ -66,9 +66,9 @@ public class LoadingSceneManager : MonoBehaviour
             {
                 var progress = async.progress * 100;
 
-                int integer = Mathf.RoundToInt(progress);
+                int percent = Mathf.RoundToInt(progress);
 
-                textScript.text = integer.ToString();
+                textScript.text = percent.ToString();
 
                 bar.fillAmount = async.progress;
 

@@ -14,7 +14,7 @@ public class LobbyManager : MonoBehaviour
 
     public Transform trnWheather;
 
-    int i;
+    int cntFindFail;
 
     void SetWheather()
     {
@@ -261,12 +261,12 @@ public class LobbyManager : MonoBehaviour
         }
         catch (System.Exception e)
         {
-            if (i == 300)
+            if (cntFindFail == 300)
             {
                 Debug.Log("==LobbyManagerLobbyManager:" + e);
             } else
             {
-                i++;
+                cntFindFail++;
             }
         }
     }
