@@ -195,7 +195,7 @@ public class AngelManager : MonoBehaviour
                     trnAngelSlot.GetChild(i).GetChild(1).GetChild(0).GetComponent<UI2DSprite>().sprite2D = Singleton.Instance.imgRelics[Singleton.Instance.savEquipRelic[i * 2]];
                     trnAngelSlot.GetChild(i).GetChild(2).GetChild(0).GetComponent<UILabel>().text 
                         = (string)Singleton.Instance.dbRelics[Singleton.Instance.savEquipRelic[i * 2]][SetLanguage.infoLanguage];
-                    Debug.Log("==天使1:" + (string)Singleton.Instance.dbRelics[Singleton.Instance.savEquipRelic[i * 2]][SetLanguage.infoLanguage]);
+                    Debug.Log("==天使1:" + Singleton.Instance.dbRelics[Singleton.Instance.savEquipRelic[i * 2]][SetLanguage.infoLanguage]);
                 }
                 else
                 {
@@ -217,7 +217,7 @@ public class AngelManager : MonoBehaviour
                     trnAngelSlot.GetChild(i).GetChild(1).GetChild(1).GetComponent<UI2DSprite>().sprite2D = Singleton.Instance.imgRelics[Singleton.Instance.savEquipRelic[i * 2 + 1]];
                     trnAngelSlot.GetChild(i).GetChild(2).GetChild(1).GetComponent<UILabel>().text 
                         = (string)Singleton.Instance.dbRelics[Singleton.Instance.savEquipRelic[i * 2 + 1]][SetLanguage.infoLanguage];
-                    Debug.Log("==天使2:" + (string)Singleton.Instance.dbRelics[Singleton.Instance.savEquipRelic[i * 2 + 1]][SetLanguage.infoLanguage]);
+                    Debug.Log("==天使2:" + Singleton.Instance.dbRelics[Singleton.Instance.savEquipRelic[i * 2 + 1]][SetLanguage.infoLanguage]);
                 }
                 else
                 {

@@ -1603,10 +1603,10 @@ public class BattleManager : MonoBehaviour
                 switch (Singleton.Instance.currLanguage)
                 {
                     case Singleton.Language.English:
-                        txtMemory.text = "获得 " + (string)Singleton.Instance.dbStage[numStage][SetLanguage.memoryLanguage];
+                        txtMemory.text = "获得 " + Singleton.Instance.dbStage[numStage][SetLanguage.memoryLanguage];
                         break;
                     case Singleton.Language.Korean:
-                        txtMemory.text = (string)Singleton.Instance.dbStage[numStage][SetLanguage.memoryLanguage] + " 획득";
+                        txtMemory.text = Singleton.Instance.dbStage[numStage][SetLanguage.memoryLanguage] + " 획득";
                         break;
                 }
                 // Only boss stages 5 to 30 reach this point. Stage 35 was handled in the branch

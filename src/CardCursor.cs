@@ -17,7 +17,6 @@ public class CardCursor : MonoBehaviour
 	public GameObject objArrow1, objArrow2;
 	public Transform trnLockOn;
 	public static float cntburn = 0f;
-	public IEnumerator asdf;
 
 	/// <summary>
 	/// Hides every marker and resets colours so the next drag starts from a clean state.

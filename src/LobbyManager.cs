@@ -214,8 +214,6 @@ public class LobbyManager : MonoBehaviour
 
     public void SetNeoTalk()
     {
-        int stage = Singleton.Instance.maxStage;
-
         Debug.Log(SetLanguage.scriptLanguage);
 
         // Picks one of script rows 0-40; the upper bound of Random.Range for ints is exclusive.

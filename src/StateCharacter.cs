@@ -503,7 +503,7 @@ public class StateCharacter : MonoBehaviour {
 	public void SetHP()
 	{
 		txtHP.text = currHP + "/" + maxHp;
-		imgHP.fillAmount = (float)currHP / (float)maxHp;
+		imgHP.fillAmount = (float)currHP / maxHp;
 	}
 
 	// Cost (Random, Recieve, Use)
@@ -547,7 +547,7 @@ public class StateCharacter : MonoBehaviour {
 	}
 	public void SetCardCount ()
 	{
-		imgDeck.localPosition = new Vector3(0, -140 * (1 - ((float)currCard.Count / (float)listDeck.Count)));
+		imgDeck.localPosition = new Vector3(0, -140 * (1 - ((float)currCard.Count / listDeck.Count)));
 
 		// 남은 양 표시
 

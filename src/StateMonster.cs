@@ -59,7 +59,7 @@ public class StateMonster : MonoBehaviour
     {
         txtHP.text = currHP + "/" + maxHP;
         // maxHP must be non-zero here, or the fill amount is not a number.
-        imgHP.fillAmount = (float)currHP / (float)maxHP;
+        imgHP.fillAmount = (float)currHP / maxHP;
     }
 
     //마우스 클릭해서 정보보기
@@ -112,7 +112,7 @@ public class StateMonster : MonoBehaviour
     void ViewHP()
     {
         txtHP.text = currHP + "/" + maxHP;
-        imgHP.fillAmount = (float)currHP / (float)maxHP;
+        imgHP.fillAmount = (float)currHP / maxHP;
     }
 
     void SetArmor()

@@ -57,7 +57,7 @@ public class Tween : MonoBehaviour
     public static void Position_from(GameObject obj, float x, float y)
     {
         // Only x and y come from the caller; z is fixed at 1.
-        obj.GetComponent<TweenPosition>().from = new Vector3(x, y, 1f); ;
+        obj.GetComponent<TweenPosition>().from = new Vector3(x, y, 1f);
     }
     public static void Position_fromone(GameObject obj)
     {
@@ -101,7 +101,7 @@ public class Tween : MonoBehaviour
     public static void Scale_from(GameObject obj, float x, float y)
     {
         // Only x and y come from the caller; z stays 1 so the scale along depth is unchanged.
-        obj.GetComponent<TweenScale>().from = new Vector3(x, y, 1f); ;
+        obj.GetComponent<TweenScale>().from = new Vector3(x, y, 1f);
     }
     public static void Scale_fromOne(GameObject obj)
     {
